@@ -6,7 +6,6 @@ using System.Data.SqlTypes;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Text;
-using at.zenterix.uwwtd2008.Utilities;
 using at.zenterix.uwwtd2008.Items;
 using Exception = System.Exception;
 using System.Data.Common;
@@ -365,21 +364,22 @@ namespace at.zenterix.uwwtd2008.DataAccess
 		{
 			IDbDataAdapter da = this.CreateDataAdapter(cmd);
 			System.Data.Common.DbCommandBuilder cmdBuilder = this.CreateCommandBuilder(da);
-			// SetAllValues makes the UPDATE write every column, not only the changed ones. Passing
-			// true to the Get...Command calls names the parameters after the columns.
+			// SetAllValues makes the UPDATE write every column, not only the changed ones. The
+			// Get...Command overloads that name parameters after the columns fail on Mono's ODBC
+			// builder, and ODBC markers are positional anyway, so the plain overloads are used.
 			cmdBuilder.SetAllValues = true;
 
-			da.InsertCommand = (IDbCommand)cmdBuilder.GetInsertCommand(true);
+			da.InsertCommand = (IDbCommand)cmdBuilder.GetInsertCommand();
 			// The generated commands are given the SELECT command's connection and transaction
 			// again, so updates run on the same connection as the select.
 			da.InsertCommand.Connection = cmd.Connection;
 			da.InsertCommand.Transaction = cmd.Transaction;
 
-			da.UpdateCommand = (IDbCommand)cmdBuilder.GetUpdateCommand(true);
+			da.UpdateCommand = (IDbCommand)cmdBuilder.GetUpdateCommand();
 			da.UpdateCommand.Connection = cmd.Connection;
 			da.UpdateCommand.Transaction = cmd.Transaction;
 
-			da.DeleteCommand = (IDbCommand)cmdBuilder.GetDeleteCommand(true);
+			da.DeleteCommand = (IDbCommand)cmdBuilder.GetDeleteCommand();
 			da.DeleteCommand.Connection = cmd.Connection;
 			da.DeleteCommand.Transaction = cmd.Transaction;
 			return da;

@@ -151,7 +151,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 				case "bigCityID":
 					// The presence check runs first, and break skips the prefix test when the
 					// value is missing.
-					if (checkFieldMandatoryPresence(value, fieldName, out m) == false)
+					if (checkFieldMandatoryPresence(value, fieldName, ref m) == false)
 					{
 						retVal = false;
 						break;
@@ -170,7 +170,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					break;
 
 				case "bigCountryCode":
-					if (checkFieldMandatoryPresence(value, fieldName, out m) == false)
+					if (checkFieldMandatoryPresence(value, fieldName, ref m) == false)
 					{
 						retVal = false;
 						break;
@@ -189,7 +189,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					break;
 
 				case "bigCity":
-					if (checkFieldMandatoryPresence(value, fieldName, out m) == false)
+					if (checkFieldMandatoryPresence(value, fieldName, ref m) == false)
 					{
 						retVal = false;
 					}

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.workspaces;
 using at.zenterix.uwwtd2008.DataAccess;
-using at.zenterix.uwwtd2008.Exceptions;
 using at.zenterix.uwwtd2008.Items;
 using at.zenterix.uwwtd2008.Properties;
 

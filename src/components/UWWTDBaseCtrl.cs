@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.DataAccess;
 using at.zenterix.uwwtd2008.Items;
-using at.zenterix.uwwtd2008.LimitValuesException;
-using at.zenterix.uwwtd2008.Utils;
 using System.Data.Common;
 
 

@@ -1,0 +1,148 @@
+using System;
+using System.Windows.Forms;
+using at.zenterix.uwwtd2008.components;
+using at.zenterix.uwwtd2008.workspaces;
+
+namespace at.zenterix.uwwtd2008
+{
+    /// <summary>
+    /// The main window. Its splitter panel shows one screen at a time; the screens are made once
+    /// and kept, so going back returns to a screen as it was left.
+    /// </summary>
+    public class UWWTD2008MainForm : Form
+    {
+        private static UWWTD2008MainForm instance = null;
+
+        private CtrlSplitterPanel splitterPanel;
+        private MenuStrip mainMenu;
+        private ToolStripMenuItem menuFile;
+        private ToolStripMenuItem menuExit;
+
+        private CtrlOpener opener = new CtrlOpener();
+        private CtrlDataEditMain dataEditMain = new CtrlDataEditMain();
+        private CtrlReporterEdit reporterEdit = null;
+        private CtrlReceivingAreasList receivingAreasList = null;
+
+        public UWWTD2008MainForm()
+        {
+            InitializeComponent();
+            instance = this;
+            if (UWWTDBaseCtrl.CurrentRep != null)
+            {
+                splitterPanel.setMemberState(UWWTDBaseCtrl.CurrentRep.Reporter.State.Value);
+            }
+            splitterPanel.UpdateDataSet();
+            OpenOpenerWindow();
+        }
+
+        public static UWWTD2008MainForm Instance
+        {
+            get { return instance; }
+        }
+
+        /// <summary>
+        /// The main form that the control sits in, or null.
+        /// </summary>
+        public static UWWTD2008MainForm getMainForm(Control control)
+        {
+            while (control != null && !(control is UWWTD2008MainForm))
+            {
+                control = control.Parent;
+            }
+            return control as UWWTD2008MainForm;
+        }
+
+        public CtrlSplitterPanel getSplitterPanel()
+        {
+            return splitterPanel;
+        }
+
+        /// <summary>
+        /// Shows the start screen.
+        /// </summary>
+        public void OpenOpenerWindow()
+        {
+            splitterPanel.setContentPane(opener);
+        }
+
+        /// <summary>
+        /// Shows the screen from which the data screens open.
+        /// </summary>
+        public void OpenDataEditMain()
+        {
+            dataEditMain.PrevControl = opener;
+            splitterPanel.setContentPane(dataEditMain);
+        }
+
+        public void OpenReporterEdit(UWWTDBaseCtrl caller)
+        {
+            if (reporterEdit == null) reporterEdit = new CtrlReporterEdit();
+            OpenScreen(reporterEdit, caller);
+        }
+
+        public void OpenReceivingAreas(UWWTDBaseCtrl caller)
+        {
+            if (receivingAreasList == null) receivingAreasList = new CtrlReceivingAreasList();
+            OpenScreen(receivingAreasList, caller);
+        }
+
+        /// <summary>
+        /// Shows the screen; Back on it returns to the caller.
+        /// </summary>
+        private void OpenScreen(UWWTDBaseCtrl screen, UWWTDBaseCtrl caller)
+        {
+            screen.PrevControl = caller;
+            splitterPanel.setContentPane(screen);
+        }
+
+        private void OnExit(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void InitializeComponent()
+        {
+            this.splitterPanel = new at.zenterix.uwwtd2008.workspaces.CtrlSplitterPanel();
+            this.mainMenu = new System.Windows.Forms.MenuStrip();
+            this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.mainMenu.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitterPanel
+            // 
+            this.splitterPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitterPanel.Name = "splitterPanel";
+            // 
+            // mainMenu
+            // 
+            this.mainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuFile });
+            this.mainMenu.Name = "mainMenu";
+            // 
+            // menuFile
+            // 
+            this.menuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuExit });
+            this.menuFile.Name = "menuFile";
+            this.menuFile.Text = "&File";
+            // 
+            // menuExit
+            // 
+            this.menuExit.Name = "menuExit";
+            this.menuExit.Text = "E&xit";
+            this.menuExit.Click += new System.EventHandler(this.OnExit);
+            // 
+            // UWWTD2008MainForm
+            // 
+            this.ClientSize = new System.Drawing.Size(1024, 740);
+            this.Controls.Add(this.splitterPanel);
+            this.Controls.Add(this.mainMenu);
+            this.MainMenuStrip = this.mainMenu;
+            this.Name = "UWWTD2008MainForm";
+            this.Text = "UWWTD 2008 Reporting";
+            this.mainMenu.ResumeLayout(false);
+            this.mainMenu.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}

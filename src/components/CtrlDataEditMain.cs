@@ -1,0 +1,60 @@
+using System;
+using System.Windows.Forms;
+
+namespace at.zenterix.uwwtd2008.components
+{
+    /// <summary>
+    /// The screen from which the data screens of the current report period open.
+    /// </summary>
+    public class CtrlDataEditMain : UWWTDBaseCtrl
+    {
+        private Label labTitle;
+        private Button butReceivingAreas;
+
+        public CtrlDataEditMain()
+        {
+            InitializeComponent();
+        }
+
+        public override void OnBackButtonClick()
+        {
+            UWWTD2008MainForm.getMainForm(this).OpenOpenerWindow();
+        }
+
+        private void OnReceivingAreasClick(object sender, EventArgs e)
+        {
+            UWWTD2008MainForm.getMainForm(this).OpenReceivingAreas(this);
+        }
+
+        private void InitializeComponent()
+        {
+            this.labTitle = new System.Windows.Forms.Label();
+            this.butReceivingAreas = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // labTitle
+            // 
+            this.labTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 14F, System.Drawing.FontStyle.Bold);
+            this.labTitle.Location = new System.Drawing.Point(30, 30);
+            this.labTitle.Name = "labTitle";
+            this.labTitle.Size = new System.Drawing.Size(500, 30);
+            this.labTitle.Text = "Data of the report period";
+            // 
+            // butReceivingAreas
+            // 
+            this.butReceivingAreas.Location = new System.Drawing.Point(30, 90);
+            this.butReceivingAreas.Name = "butReceivingAreas";
+            this.butReceivingAreas.Size = new System.Drawing.Size(300, 30);
+            this.butReceivingAreas.Text = "Receiving areas Art. 5(8) / 5(4)";
+            this.butReceivingAreas.Click += new System.EventHandler(this.OnReceivingAreasClick);
+            // 
+            // CtrlDataEditMain
+            // 
+            this.Controls.Add(this.labTitle);
+            this.Controls.Add(this.butReceivingAreas);
+            this.Name = "CtrlDataEditMain";
+            this.Size = new System.Drawing.Size(800, 600);
+            this.ResumeLayout(false);
+        }
+    }
+}
