@@ -328,7 +328,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     if (d)
                     {
                         string message = "";
-                        if (!(((IDbDataParameter)cmd.Parameters["@rcaCDateOtherDirective"]).Value is DBNull))
+                        if (((IDbDataParameter)cmd.Parameters["@rcaCDateOtherDirective"]).Value is DBNull)
                         {
                             logError("RcaID " + ((IDbDataParameter)cmd.Parameters["@rcaCode"]).Value + ": rcaCDateOtherSpecified is Master Data - rcaC is Set");
                             isFailed = true;
@@ -488,9 +488,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         bool b = idr["rcaAPhos"] is DBNull ? false : (bool)idr["rcaAPhos"];
                         bool c = idr["rcaB"] is DBNull ? false : (bool)idr["rcaB"];
                         bool d = idr["rcaC"] is DBNull ? false : (bool)idr["rcaC"];
-                        // On export the ids are compared with ==, which for boxed objects is a
-                        // reference comparison, so this can be false even when the ids are equal.
-                        bool a54 = dataFactory.getRATYPLovValues().Select("lovKey='A54'")[0]["lovID"] == idr["rcaType"];
+                        // a54 is true when the stored type id equals the id of list key "A54".
+                        bool a54 = dataFactory.getRATYPLovValues().Select("lovKey='A54'")[0]["lovID"].Equals(idr["rcaType"]);
                         
                         // On export any A54 area passes without criteria, and all others need at
                         // least one of A, B or C. This differs from the import rule.
@@ -504,7 +503,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         if (d)
                         {
                             string message = "";
-                            if (!(idr["rcaCDateOtherDirective"] is DBNull))
+                            if (idr["rcaCDateOtherDirective"] is DBNull)
                             {
                                 logError("RcaID " + idr["rcaCode"] + ": rcaCDateOtherSpecified is Master Data - rcaC is Set");
                                 isFailed = true;
@@ -770,8 +769,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     if (x.rcaC)
                     {
                         string message = "";
-                        // In XML, with C set, the other directive date is required. This is the
-                        // opposite of the text paths, which reject a date when C is set.
+                        // With C set, the other directive's date is required, as in the text paths.
                         if (!x.rcaCDateOtherDirectiveSpecified)
                         {
                             logError("RcaID " + x.rcaCode + ": rcaCDateOtherSpecified is not present - rcaC is Set");

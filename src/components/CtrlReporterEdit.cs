@@ -716,9 +716,9 @@ namespace at.zenterix.uwwtd2008.components
                 return;
             }
 
-            // Uniqueness is checked on repID within the loaded table. More than one hit, or a hit
-            // on another row, blocks the save.
-            DataRow[] check = dataSet.Tables["T_ReportPeriod"].Select("repID = " + row["repID"]);
+            // Uniqueness is checked on the Report ID (repCode) within the loaded table. More than
+            // one hit, or a hit on another row, blocks the save.
+            DataRow[] check = dataSet.Tables["T_ReportPeriod"].Select("repCode = '" + row["repCode"].ToString().Replace("'", "''") + "'");
 
             if (check.Length > 0)
             {
