@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.workspaces;
@@ -18,10 +19,7 @@ namespace at.zenterix.uwwtd2008
         private ToolStripMenuItem menuFile;
         private ToolStripMenuItem menuExit;
 
-        private CtrlOpener opener = new CtrlOpener();
-        private CtrlDataEditMain dataEditMain = new CtrlDataEditMain();
-        private CtrlReporterEdit reporterEdit = null;
-        private CtrlReceivingAreasList receivingAreasList = null;
+        private Dictionary<Type, UWWTDBaseCtrl> screens = new Dictionary<Type, UWWTDBaseCtrl>();
 
         public UWWTD2008MainForm()
         {
@@ -62,7 +60,7 @@ namespace at.zenterix.uwwtd2008
         /// </summary>
         public void OpenOpenerWindow()
         {
-            splitterPanel.setContentPane(opener);
+            OpenScreen(Screen<CtrlOpener>(), null);
         }
 
         /// <summary>
@@ -70,29 +68,55 @@ namespace at.zenterix.uwwtd2008
         /// </summary>
         public void OpenDataEditMain()
         {
-            dataEditMain.PrevControl = opener;
-            splitterPanel.setContentPane(dataEditMain);
+            OpenScreen(Screen<CtrlDataEditMain>(), Screen<CtrlOpener>());
         }
 
-        public void OpenReporterEdit(UWWTDBaseCtrl caller)
+        public void OpenUWWTDEdit(UWWTDBaseCtrl caller)
         {
-            if (reporterEdit == null) reporterEdit = new CtrlReporterEdit();
-            OpenScreen(reporterEdit, caller);
+            OpenScreen(Screen<CtrlUWWTDEdit>(), caller);
         }
 
-        public void OpenReceivingAreas(UWWTDBaseCtrl caller)
+        public void OpenEditBigCity(UWWTDBaseCtrl caller)
         {
-            if (receivingAreasList == null) receivingAreasList = new CtrlReceivingAreasList();
-            OpenScreen(receivingAreasList, caller);
+            OpenScreen(Screen<CtrlBigCityEdit>(), caller);
+        }
+
+        public void OpenEditCollection(UWWTDBaseCtrl caller)
+        {
+            OpenScreen(Screen<CtrlCollectionEdit>(), caller);
+        }
+
+        /// <summary>
+        /// The screen of that type, made when it is first needed and kept until the window closes.
+        /// </summary>
+        public T Screen<T>() where T : UWWTDBaseCtrl, new()
+        {
+            UWWTDBaseCtrl screen;
+            if (!screens.TryGetValue(typeof(T), out screen))
+            {
+                screen = new T();
+                screens[typeof(T)] = screen;
+            }
+            return (T)screen;
         }
 
         /// <summary>
         /// Shows the screen; Back on it returns to the caller.
         /// </summary>
-        private void OpenScreen(UWWTDBaseCtrl screen, UWWTDBaseCtrl caller)
+        public void OpenScreen(UWWTDBaseCtrl screen, UWWTDBaseCtrl caller)
         {
             screen.PrevControl = caller;
             splitterPanel.setContentPane(screen);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (UWWTDBaseCtrl screen in screens.Values) screen.Dispose();
+                if (instance == this) instance = null;
+            }
+            base.Dispose(disposing);
         }
 
         private void OnExit(object sender, EventArgs e)

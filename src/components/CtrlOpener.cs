@@ -26,7 +26,8 @@ namespace at.zenterix.uwwtd2008.components
 
         private void OnReporterClick(object sender, EventArgs e)
         {
-            UWWTD2008MainForm.getMainForm(this).OpenReporterEdit(this);
+            UWWTD2008MainForm main = UWWTD2008MainForm.getMainForm(this);
+            main.OpenScreen(main.Screen<CtrlReporterEdit>(), this);
         }
 
         private void OnDataClick(object sender, EventArgs e)

@@ -12,7 +12,6 @@ namespace at.zenterix.uwwtd2008.components
     {
         public const String TNAME_RA = "t_receivingareas";
         private DataSet dataSet;
-        private CtrlRaArt5854 raEdit = null;
 
         private DataGridView gridAreas;
         private DataGridViewTextBoxColumn rcaCode;
@@ -73,9 +72,8 @@ namespace at.zenterix.uwwtd2008.components
 
         private void OpenSelected()
         {
-            if (raEdit == null) raEdit = new CtrlRaArt5854();
-            raEdit.PrevControl = this;
-            UWWTD2008MainForm.getMainForm(this).getSplitterPanel().setContentPane(raEdit);
+            UWWTD2008MainForm main = UWWTD2008MainForm.getMainForm(this);
+            main.OpenScreen(main.Screen<CtrlRaArt5854>(), this);
         }
 
         private void InitializeComponent()

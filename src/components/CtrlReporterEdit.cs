@@ -20,6 +20,22 @@ namespace at.zenterix.uwwtd2008.components
             changeHandler = new DataColumnChangeEventHandler(DataValueChanging);
             deleteHandler = new DataRowChangeEventHandler(DeletingRow);
             InitializeComponent();
+            // Mono's BindingSource.AddNew, which the navigators' Add buttons call, neither moves to
+            // the new row nor raises CurrentChanged, as .NET does; OnRowAdded does both.
+            ReporterBindingSource.ListChanged += OnRowAdded;
+            ReportPeriodBindingSource.ListChanged += OnRowAdded;
+            ContactBindingSource.ListChanged += OnRowAdded;
+        }
+
+        private void OnRowAdded(object sender, System.ComponentModel.ListChangedEventArgs e)
+        {
+            BindingSource source = (BindingSource)sender;
+            if (e.ListChangedType != System.ComponentModel.ListChangedType.ItemAdded || e.NewIndex >= source.Count
+                || !((DataRowView)source[e.NewIndex]).IsNew) return;
+            if (source.Position != e.NewIndex) source.Position = e.NewIndex;
+            else if (source == ReporterBindingSource) CurrentReporterChanged(source, e);
+            else if (source == ReportPeriodBindingSource) OnCurrentReportPeriodChanged(source, e);
+            else OnCurrentContactChanged(source, e);
         }
 
         protected override void Dispose(bool disposing)
@@ -519,8 +535,13 @@ namespace at.zenterix.uwwtd2008.components
                 row.Row["rptID"] = reporter["rptID"];
                 reportedYear.Enabled = true;
                 reportID.Enabled = true;
-                row["repCode"] = reporter["rptMStateKey"] as string;
-                reportID.Text = reporter["rptMStateKey"] as string;
+                // Only a period without a Report ID is prefilled: Mono raises CurrentChanged again
+                // when the new row is committed, which must not undo the typed ID.
+                if (row["repCode"] is DBNull)
+                {
+                    row["repCode"] = reporter["rptMStateKey"] as string;
+                    reportID.Text = reporter["rptMStateKey"] as string;
+                }
                 reportVersion.Enabled = true;
                 situationAt.Enabled = true;
 

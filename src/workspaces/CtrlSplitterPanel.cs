@@ -91,7 +91,7 @@ namespace at.zenterix.uwwtd2008.workspaces
             IDbConnection conn = DataAccessFactory.Instance.GetConnection();
             try
             {
-//TMP                UWWTD2008MainForm.getMainForm(this).AgglomerationsEdit.UpdateUwwAgglo(dataSet, conn);
+                UWWTD2008MainForm.getMainForm(this).Screen<CtrlAgglomerationsEdit>().UpdateUwwAgglo(dataSet, conn);
             }
             finally
             {

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Windows.Forms;
+using at.zenterix.uwwtd2008.components;
+
+namespace at.zenterix.uwwtd2008.tests
+{
+    /// <summary>
+    /// Drives the program's windows as a user would: reads a screen's controls, clicks, and
+    /// answers the message boxes a step shows.
+    /// </summary>
+    static class Ui
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        public static UWWTD2008MainForm Start()
+        {
+            UWWTD2008MainForm form = new UWWTD2008MainForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static UWWTDBaseCtrl Content(UWWTD2008MainForm form)
+        {
+            return (UWWTDBaseCtrl)Get<object>(form.getSplitterPanel(), "content");
+        }
+
+        public static T Get<T>(object o, string field)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, Any);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            throw new ArgumentException(field);
+        }
+
+        public static void Click(object o, string field)
+        {
+            object c = Get<object>(o, field);
+            LinkLabel link = c as LinkLabel;
+            if (link != null)
+                typeof(LinkLabel).GetMethod("OnLinkClicked", Any).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links.Count > 0 ? link.Links[0] : null) });
+            else if (c is ToolStripItem)
+                ((ToolStripItem)c).PerformClick();
+            else
+                ((Button)c).PerformClick();
+        }
+
+        /// <summary>
+        /// Runs the step and answers every message box it shows with the given button; returns
+        /// the boxes' texts.
+        /// </summary>
+        public static List<string> Messages(Action step, DialogResult answer = DialogResult.OK)
+        {
+            List<string> texts = new List<string>();
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    FieldInfo text = f.GetType().GetField("msgbox_text", Any);
+                    if (text != null && f.Visible)
+                    {
+                        texts.Add((string)text.GetValue(f));
+                        f.DialogResult = answer;
+                        break;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                step();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return texts;
+        }
+    }
+}
