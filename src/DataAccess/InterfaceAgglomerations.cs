@@ -872,9 +872,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     }
                     else
                     {
-                        // This command is created without the transaction, unlike the other
-                        // commands in this class.
-                        IDbCommand cmdBigCityCode = dataFactory.CreateCommand("SELECT bigCityID FROM T_BIGCITY WHERE bigID = ?", conn);
+                        IDbCommand cmdBigCityCode = dataFactory.CreateCommand("SELECT bigCityID FROM T_BIGCITY WHERE bigID = ?", conn, trans);
                         IDataParameter bigIDParam = dataFactory.CreateParameter("@bigID", DbType.Int32, 0, "bigID", null);
                         bigIDParam.Value = aggReader["bigID"];
                         cmdBigCityCode.Parameters.Add(bigIDParam);

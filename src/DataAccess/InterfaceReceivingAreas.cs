@@ -174,8 +174,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
         /// </summary>
         public override void importData(StreamReader rdr, DataRow repPeriod)
         {
-            // Codes already seen in this import, used for the duplicate check. Nothing in this
-            // method adds to it, so it stays empty here.
+            // Codes already seen in this import, used for the duplicate check.
             ArrayList ids = new ArrayList();
             // save mapping from RCA code to Sensitive Area code, so we can set those relations in a 2nd step
             Hashtable rcaMapping = new Hashtable();
@@ -269,14 +268,13 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                     }
                                     break;
                                 case "rcaCode":
-                                    // ids is never filled in this method, so this check only
-                                    // catches codes that were already in the list.
                                     if (ids.Contains(fields[i]))
                                     {
                                         logError("Receiving Area " + fields[i] + " is not unique");
                                         isFailed = true;
                                         break;
                                     }
+                                    ids.Add(fields[i]);
                                     setParameterValue(cmd, i, fields[i]);
                                     break;
                                 case "rcaSensitiveArea":
@@ -288,9 +286,6 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                     RcaRef rcaRef = new RcaRef();
                                     rcaRef.repID = repID;
                                     rcaRef.rcaCode = fields[i];
-                                    // The key is an RcaRef. If two lines point to the same area,
-                                    // and RcaRef compares by value, the later line replaces the
-                                    // earlier one and only one area gets linked.
                                     rcaMapping[rcaRef] = fields[Array.IndexOf(rcaFldNames, "rcaCode")];
                                     break;
                                 default:
@@ -559,8 +554,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
             IDbCommand cmdSelect = CreateSelectCommand();
 
             // Sensitive Areas: get RCA code from Sensitive Area
-            IDbCommand cmdSelectRca = dataFactory.CreateCommand("select rcaCode from T_ReceivingAreas where rcaID = ?", conn);
-            // This command has no transaction, unlike the others in this class.
+            IDbCommand cmdSelectRca = dataFactory.CreateCommand("select rcaCode from T_ReceivingAreas where rcaID = ?", conn, trans);
             cmdSelectRca.Parameters.Add(dataFactory.CreateParameter("@rcaID", System.Data.DbType.Int32, 0, "rcaID", DBNull.Value));
 
             logInfo("========================================================================");
