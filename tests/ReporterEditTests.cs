@@ -27,25 +27,18 @@ namespace at.zenterix.uwwtd2008.tests
                 Assert.Equal("Austria", TestDb.Scalar("SELECT rptMStateWert FROM T_Reporter"));
 
                 Ui.Get<BindingSource>(screen, "ReportPeriodBindingSource").AddNew();
-                TextBox reportID = Ui.Get<TextBox>(screen, "reportID");
-                Assert.Equal("AT", reportID.Text);
-                reportID.Text = "AT2008";
-                reportID.DataBindings[0].WriteValue();
-                TextBox situation = Ui.Get<TextBox>(screen, "situationAt");
-                situation.Text = "12/31/2008";
-                situation.DataBindings[0].WriteValue();
+                Assert.Equal("AT", Ui.Get<TextBox>(screen, "reportID").Text);
+                Ui.Type(screen, "reportID", "AT2008");
+                Ui.Type(screen, "situationAt", "12/31/2008");
                 msgs = Ui.Messages(() => Ui.Click(screen, "saveReportIDButton"));
                 Assert.Empty(msgs);
                 Assert.Equal("AT2008", TestDb.Scalar("SELECT repCode FROM T_ReportPeriod"));
                 Assert.Equal("2008", TestDb.Scalar("SELECT repReportedPeriod FROM T_ReportPeriod"));
 
                 Ui.Get<BindingSource>(screen, "ContactBindingSource").AddNew();
-                foreach (string[] f in new[] { new[] { "txtConName", "Maria Huber" }, new[] { "txtConInstitution", "Ministry" }, new[] { "txtConPhone", "+43 1 234" } })
-                {
-                    TextBox box = Ui.Get<TextBox>(screen, f[0]);
-                    box.Text = f[1];
-                    box.DataBindings[0].WriteValue();
-                }
+                Ui.Type(screen, "txtConName", "Maria Huber");
+                Ui.Type(screen, "txtConInstitution", "Ministry");
+                Ui.Type(screen, "txtConPhone", "+43 1 234");
                 msgs = Ui.Messages(() => Ui.Click(screen, "saveContactButton"));
                 Assert.Empty(msgs);
                 Assert.Equal("Maria Huber", TestDb.Scalar("SELECT conName FROM T_Contact"));
@@ -56,6 +49,38 @@ namespace at.zenterix.uwwtd2008.tests
                 Assert.Equal("AT", UWWTDBaseCtrl.CurrentRep.Reporter.State.Key);
                 Assert.Equal("Austria", Ui.Get<Label>(form.getSplitterPanel(), "labMemberState").Text);
                 Assert.Equal(UWWTDBaseCtrl.CurrentRep.RepID, Properties.Settings.Default.LastReportPeriod);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ReportIdWithoutTheKeyOrUsedTwiceAndShortContactNameAreRefused()
+        {
+            TestDb.ResetWithPeriod();
+            UWWTD2008MainForm form = Ui.Start();
+            try
+            {
+                Ui.Click(Ui.Content(form), "butReporter");
+                CtrlReporterEdit screen = (CtrlReporterEdit)Ui.Content(form);
+                Ui.Get<BindingSource>(screen, "ReportPeriodBindingSource").AddNew();
+                Ui.Type(screen, "situationAt", "12/31/2009");
+                Ui.Type(screen, "reportID", "2009AT");
+                Assert.Equal(new[] { "Wrong Report ID" }, Ui.Messages(() => Ui.Click(screen, "saveReportIDButton")));
+                Ui.Type(screen, "reportID", "AT2008");
+                Assert.Equal(new[] { "The ReportPeriodID must be uniqe" }, Ui.Messages(() => Ui.Click(screen, "saveReportIDButton")));
+                Assert.Equal(1, TestDb.Scalar("SELECT COUNT(*) FROM T_ReportPeriod"));
+
+                Ui.Get<BindingSource>(screen, "ReportPeriodBindingSource").Position = 0;
+                Ui.Get<BindingSource>(screen, "ContactBindingSource").AddNew();
+                Ui.Type(screen, "txtConName", "Max");
+                Ui.Type(screen, "txtConInstitution", "Ministry");
+                Ui.Type(screen, "txtConPhone", "+43 1 234");
+                List<string> msgs = Ui.Messages(() => Ui.Click(screen, "saveContactButton"));
+                Assert.Equal(new[] { "Please correct the followin Form Errors:\r\nContact Name is Master Data" }, msgs);
+                Assert.Equal(0, TestDb.Scalar("SELECT COUNT(*) FROM T_Contact"));
             }
             finally
             {

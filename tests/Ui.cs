@@ -50,6 +50,17 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         /// <summary>
+        /// Enters the text in the control and writes it to the data it is bound to, as leaving the
+        /// control does.
+        /// </summary>
+        public static void Type(object screen, string field, string text)
+        {
+            Control c = Get<Control>(screen, field);
+            c.Text = text;
+            foreach (Binding b in c.DataBindings) b.WriteValue();
+        }
+
+        /// <summary>
         /// Runs the step and answers every message box it shows with the given button; returns
         /// the boxes' texts.
         /// </summary>
