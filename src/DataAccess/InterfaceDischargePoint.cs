@@ -366,9 +366,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     // Execute select to get code of uwwID
                     if (!(reader["uwwID"] is DBNull))
                     {
-                        // This lookup command is built per row without the transaction passed to
-                        // the constructor.
-                        IDbCommand uwwCodeCmd = dataFactory.CreateCommand("SELECT uwwCode FROM T_UWWTPS WHERE uwwID = ?;", conn);
+                        IDbCommand uwwCodeCmd = dataFactory.CreateCommand("SELECT uwwCode FROM T_UWWTPS WHERE uwwID = ?;", conn, trans);
                         uwwCodeCmd.Parameters.Add(dataFactory.CreateParameter("@uwwID", DbType.Int64, 0, "uwwID", reader["uwwID"]));
                         xmlDcp.uwwID = uwwCodeCmd.ExecuteScalar() as string;
                     }
@@ -428,7 +426,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     }
                     else
                     {
-                        IDbCommand rcaCodeCmd = dataFactory.CreateCommand("SELECT rcaCode FROM T_ReceivingAreas WHERE rcaID = ?;", conn);
+                        IDbCommand rcaCodeCmd = dataFactory.CreateCommand("SELECT rcaCode FROM T_ReceivingAreas WHERE rcaID = ?;", conn, trans);
                         rcaCodeCmd.Parameters.Add(dataFactory.CreateParameter("@rcaID", DbType.Int64, 0, "rcaID", reader["rcaID"]));
                         xmlDcp.rcaID = rcaCodeCmd.ExecuteScalar() as string;
                     }
@@ -821,9 +819,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         setParameterValue(cmd, fldNbr++, null);
                     }
                     value = dcp.dcpTypeOfReceivingArea;
-                    // A missing type of receiving area throws here, and the point is counted as
-                    // failed without being inserted.
-                    if ((value as string).Equals("CSA"))
+                    // A missing type of receiving area is stored as NULL.
+                    if ("CSA".Equals(value))
                     {
                         value = "SA";
                     }
