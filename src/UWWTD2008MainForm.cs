@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using at.zenterix.uwwtd2008.DataAccess;
+using at.zenterix.uwwtd2008.Items;
 using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.workspaces;
@@ -18,6 +21,11 @@ namespace at.zenterix.uwwtd2008
         private MenuStrip mainMenu;
         private ToolStripMenuItem menuFile;
         private ToolStripMenuItem menuExit;
+        private ToolStripMenuItem menuData;
+        private ToolStripMenuItem menuExportText;
+        private ToolStripMenuItem menuImportText;
+        private ToolStripMenuItem menuExportXml;
+        private ToolStripMenuItem menuImportXml;
 
         private Dictionary<Type, UWWTDBaseCtrl> screens = new Dictionary<Type, UWWTDBaseCtrl>();
 
@@ -124,12 +132,90 @@ namespace at.zenterix.uwwtd2008
             Close();
         }
 
+        /// <summary>
+        /// The current report period's row of the reporter data set; without a current period the
+        /// user is told so and null is returned.
+        /// </summary>
+        private DataRow CurrentPeriodRow()
+        {
+            if (UWWTDBaseCtrl.CurrentRep == null)
+            {
+                MessageBox.Show(this, "Please select a valid ReportPeriod first", "No ReportPeriod selected", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return null;
+            }
+            return DataAccessFactory.Instance.getRepPeridodforRepID((int)UWWTDBaseCtrl.CurrentRep.RepID);
+        }
+
+        /// <summary>
+        /// Runs an import or export of the current period and shows its counts and log; after an
+        /// import the screens load the period's data anew.
+        /// </summary>
+        private void Transfer(string title, bool import, Func<ReportTransfer, LoggingClass> run)
+        {
+            DataRow period = CurrentPeriodRow();
+            if (period == null) return;
+            try
+            {
+                LoggingClass log = run(new ReportTransfer(period));
+                if (import) splitterPanel.UpdateDataSet();
+                LoggingDialog dlg = new LoggingDialog();
+                dlg.setLog(title, log);
+                dlg.ShowDialog(this);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, title + " failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private string AskFolder(string description)
+        {
+            FolderBrowserDialog dlg = new FolderBrowserDialog();
+            dlg.Description = description;
+            return dlg.ShowDialog(this) == DialogResult.OK ? dlg.SelectedPath : null;
+        }
+
+        private string AskFile(FileDialog dlg)
+        {
+            dlg.Filter = "XML report (*.xml)|*.xml|All files (*.*)|*.*";
+            return dlg.ShowDialog(this) == DialogResult.OK ? dlg.FileName : null;
+        }
+
+        private void OnExportText(object sender, EventArgs e)
+        {
+            string folder = AskFolder("Folder for the text files of the report period");
+            if (folder != null) Transfer("Export text files", false, t => t.ExportText(folder));
+        }
+
+        private void OnImportText(object sender, EventArgs e)
+        {
+            string folder = AskFolder("Folder that holds the text files to import");
+            if (folder != null) Transfer("Import text files", true, t => t.ImportText(folder));
+        }
+
+        private void OnExportXml(object sender, EventArgs e)
+        {
+            string file = AskFile(new SaveFileDialog());
+            if (file != null) Transfer("Export XML report", false, t => t.ExportXml(file));
+        }
+
+        private void OnImportXml(object sender, EventArgs e)
+        {
+            string file = AskFile(new OpenFileDialog());
+            if (file != null) Transfer("Import XML report", true, t => t.ImportXml(file));
+        }
+
         private void InitializeComponent()
         {
             this.splitterPanel = new at.zenterix.uwwtd2008.workspaces.CtrlSplitterPanel();
             this.mainMenu = new System.Windows.Forms.MenuStrip();
             this.menuFile = new System.Windows.Forms.ToolStripMenuItem();
             this.menuExit = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuData = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuExportText = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuImportText = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuExportXml = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuImportXml = new System.Windows.Forms.ToolStripMenuItem();
             this.mainMenu.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -140,7 +226,7 @@ namespace at.zenterix.uwwtd2008
             // 
             // mainMenu
             // 
-            this.mainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuFile });
+            this.mainMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuFile, this.menuData });
             this.mainMenu.Name = "mainMenu";
             // 
             // menuFile
@@ -154,6 +240,37 @@ namespace at.zenterix.uwwtd2008
             this.menuExit.Name = "menuExit";
             this.menuExit.Text = "E&xit";
             this.menuExit.Click += new System.EventHandler(this.OnExit);
+            // 
+            // menuData
+            // 
+            this.menuData.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+                this.menuExportText, this.menuImportText, this.menuExportXml, this.menuImportXml });
+            this.menuData.Name = "menuData";
+            this.menuData.Text = "&Import / Export";
+            // 
+            // menuExportText
+            // 
+            this.menuExportText.Name = "menuExportText";
+            this.menuExportText.Text = "Export text files...";
+            this.menuExportText.Click += new System.EventHandler(this.OnExportText);
+            // 
+            // menuImportText
+            // 
+            this.menuImportText.Name = "menuImportText";
+            this.menuImportText.Text = "Import text files...";
+            this.menuImportText.Click += new System.EventHandler(this.OnImportText);
+            // 
+            // menuExportXml
+            // 
+            this.menuExportXml.Name = "menuExportXml";
+            this.menuExportXml.Text = "Export XML report...";
+            this.menuExportXml.Click += new System.EventHandler(this.OnExportXml);
+            // 
+            // menuImportXml
+            // 
+            this.menuImportXml.Name = "menuImportXml";
+            this.menuImportXml.Text = "Import XML report...";
+            this.menuImportXml.Click += new System.EventHandler(this.OnImportXml);
             // 
             // UWWTD2008MainForm
             // 

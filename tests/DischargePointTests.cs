@@ -15,7 +15,7 @@ namespace at.zenterix.uwwtd2008.tests
         // The export date is column 22, in the middle of the line: the reference dates follow it.
         const int ExportDateColumn = 22;
         const string Date = "12/31/2007 12:00:00 AM";
-        static readonly string Line = string.Join("\t", "1", "AT2008", "ATTP001", "ATDP001", "Outlet", "AT", "48.1", "16.4", "FW", "IRR", "SA",
+        internal static readonly string Line = string.Join("\t", "1", "AT2008", "ATTP001", "ATDP001", "Outlet", "AT", "48.1", "16.4", "FW", "IRR", "SA",
             "ATRCA1", "1", "ATWB1", "0", "1", "0", "GW1", "Danube", "SU1", "ATRBD", "remarks", "",
             Date, "1/15/2008 12:00:00 AM", "2/15/2008 12:00:00 AM", "3/15/2008 12:00:00 AM", "4/15/2008 12:00:00 AM");
 

@@ -9,7 +9,7 @@ namespace at.zenterix.uwwtd2008.tests
 {
     public class IndustriesTests
     {
-        const string Line = "AT2008\tAT\tATIND01\tDairy\t6\t50000\tY\t12/31/2005 12:00:00 AM";
+        internal const string Line = "AT2008\tAT\tATIND01\tDairy\t6\t50000\tY\t12/31/2005 12:00:00 AM";
 
         static Func<IDbConnection, IDbTransaction, InterfaceIndustries> Make(DataRow period)
         {

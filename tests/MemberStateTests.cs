@@ -9,7 +9,7 @@ namespace at.zenterix.uwwtd2008.tests
 {
     public class MemberStateTests
     {
-        const string Line = "AT\tAT2008\t1000\t1.5\t2.5\t3.5\t4.5\t5.5\t6.5\t7.5\t8.5\tremarks\t10\tY\tN\tY\texplain";
+        internal const string Line = "AT\tAT2008\t1000\t1.5\t2.5\t3.5\t4.5\t5.5\t6.5\t7.5\t8.5\tremarks\t10\tY\tN\tY\texplain";
 
         static Func<IDbConnection, IDbTransaction, InterfaceMemberState> Make(DataRow period)
         {

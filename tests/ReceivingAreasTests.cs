@@ -10,7 +10,7 @@ namespace at.zenterix.uwwtd2008.tests
     public class ReceivingAreasTests
     {
         // A sensitive area with criteria A (N and P); fields in the order of the text file.
-        const string Sa = "AT2008\t1\tATSA1\tLake\tSA\t\t1/1/1998 12:00:00 AM\tY\tY\tN\t1/1/1998 12:00:00 AM\tY\tY\tN\tN\t\tN\tN\tN\tN\t\t3\t50000\t1.5\t2\t3\t0.5\t0.25\t1\t1.2\t1.3\t1.4\t0.1\t0.2\t0.3\tgis\t\t\tremarks\tN";
+        internal const string Sa = "AT2008\t1\tATSA1\tLake\tSA\t\t1/1/1998 12:00:00 AM\tY\tY\tN\t1/1/1998 12:00:00 AM\tY\tY\tN\tN\t\tN\tN\tN\tN\t\t3\t50000\t1.5\t2\t3\t0.5\t0.25\t1\t1.2\t1.3\t1.4\t0.1\t0.2\t0.3\tgis\t\t\tremarks\tN";
 
         static InterfaceReceivingAreas Make(IDbConnection c, IDbTransaction t) { return new InterfaceReceivingAreas(c, t, Run.Conv); }
 

@@ -58,6 +58,35 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         /// <summary>
+        /// Every row of the report's data tables as text, to compare two databases.
+        /// </summary>
+        public static string Dump()
+        {
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            DataAccessFactory f = DataAccessFactory.Instance;
+            IDbConnection conn = f.GetConnection();
+            try
+            {
+                foreach (string table in new[] { "T_ReceivingAreas", "T_BigCity", "T_Agglomerations", "T_UWWTPS", "T_UWWTP_AGGLO", "T_DischargePoints", "T_Industries", "T_MSLevel" })
+                {
+                    IDataReader rdr = f.CreateCommand("SELECT * FROM " + table, conn).ExecuteReader();
+                    while (rdr.Read())
+                    {
+                        text.Append(table);
+                        for (int i = 0; i < rdr.FieldCount; i++) text.Append("|" + rdr[i]);
+                        text.AppendLine();
+                    }
+                    rdr.Close();
+                }
+            }
+            finally
+            {
+                conn.Close();
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
         /// A fresh database with the reporter of the member state and one report period; returns
         /// the period's row of the reporter data set, as the interfaces get it.
         /// </summary>

@@ -62,7 +62,7 @@ namespace at.zenterix.uwwtd2008.tests
 
         /// <summary>
         /// Runs the step and answers every message box it shows with the given button; returns
-        /// the boxes' texts.
+        /// the boxes' texts (of a result dialog, its log).
         /// </summary>
         public static List<string> Messages(Action step, DialogResult answer = DialogResult.OK)
         {
@@ -74,9 +74,9 @@ namespace at.zenterix.uwwtd2008.tests
                 foreach (Form f in Application.OpenForms)
                 {
                     FieldInfo text = f.GetType().GetField("msgbox_text", Any);
-                    if (text != null && f.Visible)
+                    if (f.Visible && f.Modal)
                     {
-                        texts.Add((string)text.GetValue(f));
+                        texts.Add(text != null ? (string)text.GetValue(f) : Get<TextBox>(f, "txtLog").Text);
                         f.DialogResult = answer;
                         break;
                     }

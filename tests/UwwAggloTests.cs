@@ -8,7 +8,7 @@ namespace at.zenterix.uwwtd2008.tests
 {
     public class UwwAggloTests
     {
-        const string Line = "AT2008\tATTP001\tSimmering\tAT001\tVienna\t95.5\tC\t80";
+        internal const string Line = "AT2008\tATTP001\tSimmering\tAT001\tVienna\t95.5\tC\t80";
 
         static InterfaceUwwAgglo Make(IDbConnection c, IDbTransaction t) { return new InterfaceUwwAgglo(c, t, Run.Conv); }
 

@@ -9,7 +9,7 @@ namespace at.zenterix.uwwtd2008.tests
     public class UwwtpTests
     {
         // Every column filled, the 24 loads with distinct values so that a swapped column shows.
-        const string Line = "1\tAT2008\tAT001\tATTP001\tSimmering\tISCON\t2005-06-30\thist\t48.2\t16.37\tAT\t4000000\t4100000\t" +
+        internal const string Line = "1\tAT2008\tAT001\tATTP001\tSimmering\tISCON\t2005-06-30\thist\t48.2\t16.37\tAT\t4000000\t4100000\t" +
             "Y\tY\tN\tY\tY\tN\tN\tN\tY\tN\tN\tspec\tP\tP\tF\tNR\tP\tP\tN\tY\tN\tinfo\t" +
             "11.5\t12\t13\t21\t22\t23\t31\t32\t33\t41\t42\t43\t51\t52\t53\t61\t62\t63\t71\t72\t73\t81\t82\t83\t1234.5\tM\tremarks";
 
