@@ -47,7 +47,7 @@ namespace at.zenterix.uwwtd2008.components
             this.labTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 14F, System.Drawing.FontStyle.Bold);
             this.labTitle.Location = new System.Drawing.Point(30, 30);
             this.labTitle.Name = "labTitle";
-            this.labTitle.Size = new System.Drawing.Size(500, 30);
+            this.labTitle.AutoSize = true;
             this.labTitle.Text = "Urban Waste Water Treatment Directive - Reporting";
             // 
             // butReporter

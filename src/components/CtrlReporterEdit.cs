@@ -27,6 +27,16 @@ namespace at.zenterix.uwwtd2008.components
             ContactBindingSource.ListChanged += OnRowAdded;
         }
 
+        /// <summary>
+        /// Writes what the bound controls show into the current row and ends its edit, as .NET's
+        /// BindingSource.EndEdit does; Mono's does not take the value of the control being edited.
+        /// </summary>
+        private static void EndEdit(BindingSource source)
+        {
+            foreach (Binding binding in source.CurrencyManager.Bindings) binding.WriteValue();
+            source.EndEdit();
+        }
+
         private void OnRowAdded(object sender, System.ComponentModel.ListChangedEventArgs e)
         {
             BindingSource source = (BindingSource)sender;
@@ -654,7 +664,7 @@ namespace at.zenterix.uwwtd2008.components
             DataAccessFactory factory = DataAccessFactory.Instance;
 
             // EndEdit commits the combo's pending value into the row before it is checked.
-            ReporterBindingSource.EndEdit();
+            EndEdit(ReporterBindingSource);
             DataRowView row = ReporterBindingSource.Current as DataRowView;
             if (row == null) return;
 
@@ -719,7 +729,7 @@ namespace at.zenterix.uwwtd2008.components
             if (row == null) return;
 
             // Commit pending edits before the row is validated and saved.
-            ReportPeriodBindingSource.EndEdit();
+            EndEdit(ReportPeriodBindingSource);
 
             // After a failed validation the messages explain the cause. The date check comes first
             // and returns on its own, so at most one message appears.
@@ -780,7 +790,7 @@ namespace at.zenterix.uwwtd2008.components
             DataAccessFactory factory = DataAccessFactory.Instance;
 
             // Commit pending edits before the contact row is validated and saved.
-            ContactBindingSource.EndEdit();
+            EndEdit(ContactBindingSource);
             DataRowView row = ContactBindingSource.Current as DataRowView;
             if (row == null) return;
 
