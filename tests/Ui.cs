@@ -61,6 +61,16 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         /// <summary>
+        /// Selects the value in the combo box and writes it to the data it is bound to.
+        /// </summary>
+        public static void Choose(object screen, string field, object value)
+        {
+            ComboBox c = Get<ComboBox>(screen, field);
+            c.SelectedValue = value;
+            foreach (Binding b in c.DataBindings) b.WriteValue();
+        }
+
+        /// <summary>
         /// Runs the step and answers every message box it shows with the given button; returns
         /// the boxes' texts.
         /// </summary>

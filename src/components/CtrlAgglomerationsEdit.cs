@@ -241,10 +241,10 @@ namespace at.zenterix.uwwtd2008.components
                 gridAgglos.DataSource = dataSet;
                 gridAgglos.DataMember = TNAME_AGGLO;
                 mgridAggloUWWTD.AutoGenerateColumns = false;
-                mgridAggloUWWTD.DataSource = dataSet;
-                // The relation path makes the plant grid show only the plants linked to the
-                // selected agglomeration.
-                mgridAggloUWWTD.DataMember = TNAME_AGGLO + ".UWWTDAgglos";
+                // Mono's related currency manager reads the parent's current row and throws on an
+                // empty agglomeration list, so the grid shows a view of the plant links that
+                // CurrentRowChanged filters to the selected agglomeration.
+                mgridAggloUWWTD.DataSource = new DataView(dataSet.Tables["uwwagglo"]);
                 ((DataGridViewComboBoxColumn)gridAgglos.Columns[3]).DataSource = bigCities;
                 ((DataGridViewComboBoxColumn)gridAgglos.Columns[3]).DisplayMember = "bigCity";
                 ((DataGridViewComboBoxColumn)gridAgglos.Columns[3]).ValueMember = "bigID";
@@ -412,6 +412,8 @@ namespace at.zenterix.uwwtd2008.components
             // Moving to the last position selects the new row, which fires CurrentRowChanged and
             // starts its edit.
             this.BindingContext[dataSet, TNAME_AGGLO].Position = this.BindingContext[dataSet, TNAME_AGGLO].Count - 1;
+            // Mono raises no CurrentChanged for the first row of a list.
+            if (currentRow == null) CurrentRowChanged(this, null);
         }
 
         private void DeleteAgglo_Click(object sender, EventArgs e)
@@ -451,6 +453,7 @@ namespace at.zenterix.uwwtd2008.components
                     currentRow.BeginEdit();
                 }
             }
+            ((DataView)mgridAggloUWWTD.DataSource).RowFilter = "aggID = " + CurrentAggID;
             updateComponentView();
             String x = "";
             // Validation here only colours fields; the collected text is discarded.

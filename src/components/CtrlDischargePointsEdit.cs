@@ -378,10 +378,9 @@ namespace at.zenterix.uwwtd2008.components {
             }
 
             if (rows.Length == 1) {
-                // optArt58 is checked first so the other radios are cleared before the switch
-                // picks the matching one. A key not handled by the switch leaves Art. 5(8)
-                // selected.
-                optArt58.Checked = true;
+                // Checking the matching radio clears the others; checking Art. 5(8) first would
+                // write that type into the row and leave it modified. A key not handled by the
+                // switch selects Art. 5(8).
                 lblReceivingArea.Visible = true;
                 comboRcaID.Visible = true;
                 grpReceivingWaters.Visible = true;
@@ -411,6 +410,7 @@ namespace at.zenterix.uwwtd2008.components {
                         lblReceivingArea.Visible = false;
                         break;
                     default:
+                        optArt58.Checked = true;
                         break;
                 }
             } else {
@@ -566,6 +566,8 @@ namespace at.zenterix.uwwtd2008.components {
             dataSet.Tables[TNAME_DISCPOINTS].Rows.Add(newRow);
             // The new row is selected so it becomes the current row and is edited at once.
             BindingContext[tabDiscPoints].Position = tabDiscPoints.Count - 1;
+            // Mono raises no CurrentChanged for the first row of a list.
+            if (currentRow == null) CurrentDataRowChanged(this, null);
         }
 
         private void DeleteRow(object sender, EventArgs e) {

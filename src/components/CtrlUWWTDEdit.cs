@@ -16,6 +16,7 @@ namespace at.zenterix.uwwtd2008.components
         public const String SELECT_UWWTDS = "SELECT * FROM T_UWWTPS WHERE repID = ?";
 
         private DataSet dataSet;
+        private DataView discPoints;
 
         private DataGridView gridUwwtps;
         private DataGridViewTextBoxColumn uwwCode;
@@ -90,8 +91,13 @@ namespace at.zenterix.uwwtd2008.components
             gridUwwtps.DataSource = dataSet;
             gridUwwtps.DataMember = TNAME_UWWTDS;
             gridDischargePoints.AutoGenerateColumns = false;
-            gridDischargePoints.DataSource = dataSet;
-            gridDischargePoints.DataMember = TNAME_UWWTDS + "." + RNAME_UWWTD_DP;
+            // Mono's related currency manager fails on an empty UWWTP list, so the grid shows a
+            // view of the discharge points that follows the UWWTP position.
+            discPoints = new DataView(dataSet.Tables[TNAME_DISCPOINTS]);
+            gridDischargePoints.DataSource = discPoints;
+            Uwwtps.PositionChanged -= OnUwwtpChanged;
+            Uwwtps.PositionChanged += OnUwwtpChanged;
+            OnUwwtpChanged(this, null);
             txtCode.DataBindings.Clear();
             txtCode.DataBindings.Add("Text", dataSet, TNAME_UWWTDS + ".uwwCode");
             txtName.DataBindings.Clear();
@@ -106,6 +112,12 @@ namespace at.zenterix.uwwtd2008.components
             comboCollectingSystem.DisplayMember = "lovWert";
             comboCollectingSystem.ValueMember = "lovID";
             comboCollectingSystem.DataBindings.Add("SelectedValue", dataSet, TNAME_UWWTDS + ".uwwCollectingSystem");
+        }
+
+        private void OnUwwtpChanged(object sender, EventArgs e)
+        {
+            object uwwID = Uwwtps.Position < 0 ? null : ((DataRowView)Uwwtps.Current)["uwwID"];
+            discPoints.RowFilter = "uwwID = " + (uwwID == null || uwwID is DBNull ? "-1" : uwwID.ToString());
         }
 
         public override void OpenForm()
