@@ -34,6 +34,7 @@ namespace at.zenterix.uwwtd2008.tests
                 Assert.Empty(msgs);
                 Assert.Equal("AT2008", TestDb.Scalar("SELECT repCode FROM T_ReportPeriod"));
                 Assert.Equal("2008", TestDb.Scalar("SELECT repReportedPeriod FROM T_ReportPeriod"));
+                Assert.IsType<System.DBNull>(TestDb.Scalar("SELECT repVersion FROM T_ReportPeriod"));
 
                 Ui.Get<BindingSource>(screen, "ContactBindingSource").AddNew();
                 Ui.Type(screen, "txtConName", "Maria Huber");

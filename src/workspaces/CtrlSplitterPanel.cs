@@ -40,6 +40,26 @@ namespace at.zenterix.uwwtd2008.workspaces
                 ctrl.PerformDataBinding(dataSet);
             }
             ctrl.OpenForm();
+            KeepEmptyDatesNull(ctrl);
+        }
+
+        /// <summary>
+        /// Mono's Binding writes DateTime.MinValue for an emptied date box where .NET writes
+        /// DBNull: every binding of the screen parses empty text for a date as DBNull.
+        /// </summary>
+        private static void KeepEmptyDatesNull(Control control)
+        {
+            foreach (Binding binding in control.DataBindings)
+            {
+                binding.Parse -= ParseEmptyDate;
+                binding.Parse += ParseEmptyDate;
+            }
+            foreach (Control child in control.Controls) KeepEmptyDatesNull(child);
+        }
+
+        private static void ParseEmptyDate(object sender, ConvertEventArgs e)
+        {
+            if (e.DesiredType == typeof(DateTime) && "".Equals(e.Value)) e.Value = DBNull.Value;
         }
 
         public void setMemberState(string name)
