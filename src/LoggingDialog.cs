@@ -50,6 +50,7 @@ namespace at.zenterix.uwwtd2008
             this.txtLog.ReadOnly = true;
             this.txtLog.ScrollBars = System.Windows.Forms.ScrollBars.Both;
             this.txtLog.Size = new System.Drawing.Size(760, 500);
+            this.txtLog.TabIndex = 1;
             this.txtLog.WordWrap = false;
             // 
             // butClose
@@ -58,6 +59,7 @@ namespace at.zenterix.uwwtd2008
             this.butClose.Location = new System.Drawing.Point(697, 524);
             this.butClose.Name = "butClose";
             this.butClose.Size = new System.Drawing.Size(75, 25);
+            this.butClose.TabIndex = 0;
             this.butClose.Text = "Close";
             // 
             // LoggingDialog

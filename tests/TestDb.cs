@@ -16,6 +16,10 @@ namespace at.zenterix.uwwtd2008.tests
 
         public static void Reset()
         {
+            // The windows of the test before are finalized now, while no window is being made:
+            // libgdiplus can crash when a font is freed on the finalizer thread meanwhile.
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
             UWWTDBaseCtrl.CurrentRep = null;
             File.Delete(DbFile);
             ProcessStartInfo psi = new ProcessStartInfo("sqlite3", DbFile + " \".read schema.sql\"");

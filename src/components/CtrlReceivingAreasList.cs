@@ -16,7 +16,6 @@ namespace at.zenterix.uwwtd2008.components
         private DataGridView gridAreas;
         private DataGridViewTextBoxColumn rcaCode;
         private DataGridViewTextBoxColumn rcaName;
-        private DataGridViewComboBoxColumn rcaType;
         private Button butAdd;
         private Button butOpen;
 
@@ -29,9 +28,6 @@ namespace at.zenterix.uwwtd2008.components
         {
             this.dataSet = dataSet;
             gridAreas.AutoGenerateColumns = false;
-            rcaType.DataSource = mDataFactory.getRATYPLovValues();
-            rcaType.DisplayMember = "lovWert";
-            rcaType.ValueMember = "lovID";
             gridAreas.DataSource = dataSet;
             gridAreas.DataMember = TNAME_RA;
         }
@@ -81,7 +77,6 @@ namespace at.zenterix.uwwtd2008.components
             this.gridAreas = new System.Windows.Forms.DataGridView();
             this.rcaCode = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.rcaName = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.rcaType = new System.Windows.Forms.DataGridViewComboBoxColumn();
             this.butAdd = new System.Windows.Forms.Button();
             this.butOpen = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.gridAreas)).BeginInit();
@@ -91,7 +86,7 @@ namespace at.zenterix.uwwtd2008.components
             // 
             this.gridAreas.AllowUserToAddRows = false;
             this.gridAreas.AllowUserToDeleteRows = false;
-            this.gridAreas.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.rcaCode, this.rcaName, this.rcaType });
+            this.gridAreas.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.rcaCode, this.rcaName });
             this.gridAreas.Location = new System.Drawing.Point(10, 10);
             this.gridAreas.MultiSelect = false;
             this.gridAreas.Name = "gridAreas";
@@ -112,15 +107,7 @@ namespace at.zenterix.uwwtd2008.components
             this.rcaName.DataPropertyName = "rcaName";
             this.rcaName.HeaderText = "Name";
             this.rcaName.Name = "rcaName";
-            this.rcaName.Width = 250;
-            // 
-            // rcaType
-            // 
-            this.rcaType.DataPropertyName = "rcaType";
-            this.rcaType.DisplayStyle = System.Windows.Forms.DataGridViewComboBoxDisplayStyle.Nothing;
-            this.rcaType.HeaderText = "Type";
-            this.rcaType.Name = "rcaType";
-            this.rcaType.Width = 190;
+            this.rcaName.Width = 440;
             // 
             // butAdd
             // 
