@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Data;
+using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.DataAccess;
 using at.zenterix.uwwtd2008.Items;
 using Xunit;
@@ -96,6 +97,27 @@ namespace at.zenterix.uwwtd2008.tests
             LoggingClass log = new ReportTransfer(period).ImportText(folder);
             Assert.Equal(1, log.getCounter("Agglomerations").FailedCount);
             Assert.Contains(log.Lines, l => l.EndsWith("aggCode (XX001) does not start with AT"));
+        }
+
+        [Fact]
+        public void AnImportedRowIsChangedOnItsScreen()
+        {
+            DataRow period = TestDb.ResetWithPeriod();
+            Run.Import((c, t) => new InterfaceAgglomerations(c, t, Run.Conv), period, AgglomerationsTests.Line);
+            UWWTDBaseCtrl.CurrentRep = ReportPeriod.LoadReportPeriod(1);
+            UWWTD2008MainForm form = Ui.Start();
+            try
+            {
+                Ui.Click(Ui.Content(form), "butData");
+                Ui.Click(Ui.Content(form), "butAgglomerations");
+                Ui.Type(Ui.Content(form), "mtxtAggloName", "Wien");
+                Ui.Messages(() => Ui.Click(Ui.Content(form), "linkLabel1"));
+                Assert.Equal("Wien", TestDb.Scalar("SELECT aggName FROM T_Agglomerations"));
+            }
+            finally
+            {
+                form.Close();
+            }
         }
     }
 }

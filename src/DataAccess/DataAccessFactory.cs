@@ -292,7 +292,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					break;
 				case DataConnectionType.odbc:
 					param = new System.Data.Odbc.OdbcParameter(strName, DBNull.Value);
-					param.DbType = type;
+					// A Date parameter is stored without its time part, but the data adapters of the
+					// screens find a row by its dates written as date and time: dates are written so.
+					param.DbType = type == DbType.Date ? DbType.DateTime : type;
 					param.SourceColumn = column;
 					param.Size = size;
 					if (value == null)
