@@ -26,14 +26,14 @@ namespace at.zenterix.uwwtd2008.workspaces
         }
 
         /// <summary>
-        /// Shows the screen in the right part, hands it the shared data set (when a report period
-        /// is current) and opens it.
+        /// Shows the screen in the right part, in its own size (scrolled where the part is smaller),
+        /// hands it the shared data set (when a report period is current) and opens it.
         /// </summary>
         public void setContentPane(UWWTDBaseCtrl ctrl)
         {
             content = ctrl;
             splitContainer.Panel2.Controls.Clear();
-            ctrl.Dock = DockStyle.Fill;
+            ctrl.Location = new System.Drawing.Point(0, 0);
             splitContainer.Panel2.Controls.Add(ctrl);
             if (dataSet != null)
             {
@@ -143,6 +143,7 @@ namespace at.zenterix.uwwtd2008.workspaces
             this.splitContainer.Name = "splitContainer";
             this.splitContainer.Panel1.Controls.Add(this.labMemberState);
             this.splitContainer.Panel1.Controls.Add(this.butBack);
+            this.splitContainer.Panel2.AutoScroll = true;
             this.splitContainer.SplitterDistance = 140;
             // 
             // butBack
