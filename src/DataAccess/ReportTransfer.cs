@@ -168,17 +168,15 @@ namespace at.zenterix.uwwtd2008.DataAccess
             });
         }
 
+        /// <summary>
+        /// The text interfaces with the big cities after the receiving areas, before the
+        /// agglomerations that refer to them.
+        /// </summary>
         private InterfaceBase[] XmlInterfaces(IDbConnection conn, IDbTransaction trans)
         {
-            return new InterfaceBase[] {
-                new InterfaceReceivingAreas(conn, trans, conv),
-                new InterfaceBigCities(conn, trans, conv),
-                new InterfaceAgglomerations(conn, trans, conv),
-                new InterfaceUWWTP(conn, trans, conv),
-                new InterfaceUwwAgglo(conn, trans, conv),
-                new InterfaceDischargePoint(conn, trans, conv),
-                new InterfaceIndustries(conn, trans, conv, reporter),
-                new InterfaceMemberState(conn, trans, conv, reporter) };
+            List<InterfaceBase> tables = new List<InterfaceBase>(TextInterfaces(conn, trans));
+            tables.Insert(1, new InterfaceBigCities(conn, trans, conv));
+            return tables.ToArray();
         }
 
         private delegate void Step(IDbConnection conn, IDbTransaction trans, LoggingClass log);
