@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.DataAccess;
-using at.zenterix.uwwtd2008.Items;
 using Xunit;
 
 namespace at.zenterix.uwwtd2008.tests
@@ -30,10 +29,7 @@ namespace at.zenterix.uwwtd2008.tests
         /// </summary>
         internal static UWWTD2008MainForm OpenAgglomerations(out CtrlAgglomerationsEdit screen)
         {
-            UWWTDBaseCtrl.CurrentRep = ReportPeriod.LoadReportPeriod(1);
-            UWWTD2008MainForm form = Ui.Start();
-            Ui.Click(Ui.Content(form), "butData");
-            Ui.Click(Ui.Content(form), "butAgglomerations");
+            UWWTD2008MainForm form = Ui.StartOnDataScreen("butAgglomerations");
             screen = (CtrlAgglomerationsEdit)Ui.Content(form);
             return form;
         }

@@ -9,20 +9,11 @@ namespace at.zenterix.uwwtd2008.tests
 {
     public class ReceivingAreaScreenTests
     {
-        static UWWTD2008MainForm StartOnAreaList()
-        {
-            UWWTDBaseCtrl.CurrentRep = ReportPeriod.LoadReportPeriod(1);
-            UWWTD2008MainForm form = Ui.Start();
-            Ui.Click(Ui.Content(form), "butData");
-            Ui.Click(Ui.Content(form), "butReceivingAreas");
-            return form;
-        }
-
         [Fact]
         public void AnAddedAreaIsSavedWithItsValuesAndShownAgainWithItsTotalsAfterARestart()
         {
             TestDb.ResetWithPeriod();
-            UWWTD2008MainForm form = StartOnAreaList();
+            UWWTD2008MainForm form = Ui.StartOnDataScreen("butReceivingAreas");
             try
             {
                 Ui.Click(Ui.Content(form), "butAdd");
@@ -44,7 +35,7 @@ namespace at.zenterix.uwwtd2008.tests
             {
                 form.Close();
             }
-            form = StartOnAreaList();
+            form = Ui.StartOnDataScreen("butReceivingAreas");
             try
             {
                 Ui.Click(Ui.Content(form), "butOpen");
@@ -66,7 +57,7 @@ namespace at.zenterix.uwwtd2008.tests
             string folder = Path.Combine(Path.GetTempPath(), "uwwtd-screen");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "ReceivingAreas.txt"), ReceivingAreasTests.Sa);
-            UWWTD2008MainForm form = StartOnAreaList();
+            UWWTD2008MainForm form = Ui.StartOnDataScreen("butReceivingAreas");
             try
             {
                 DataGridView grid = Ui.Get<DataGridView>(Ui.Content(form), "gridAreas");

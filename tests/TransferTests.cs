@@ -104,14 +104,12 @@ namespace at.zenterix.uwwtd2008.tests
         {
             DataRow period = TestDb.ResetWithPeriod();
             Run.Import((c, t) => new InterfaceAgglomerations(c, t, Run.Conv), period, AgglomerationsTests.Line);
-            UWWTDBaseCtrl.CurrentRep = ReportPeriod.LoadReportPeriod(1);
-            UWWTD2008MainForm form = Ui.Start();
+            CtrlAgglomerationsEdit screen;
+            UWWTD2008MainForm form = AgglomerationScreenTests.OpenAgglomerations(out screen);
             try
             {
-                Ui.Click(Ui.Content(form), "butData");
-                Ui.Click(Ui.Content(form), "butAgglomerations");
-                Ui.Type(Ui.Content(form), "mtxtAggloName", "Wien");
-                Ui.Messages(() => Ui.Click(Ui.Content(form), "linkLabel1"));
+                Ui.Type(screen, "mtxtAggloName", "Wien");
+                Ui.Messages(() => Ui.Click(screen, "linkLabel1"));
                 Assert.Equal("Wien", TestDb.Scalar("SELECT aggName FROM T_Agglomerations"));
             }
             finally

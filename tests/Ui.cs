@@ -22,6 +22,19 @@ namespace at.zenterix.uwwtd2008.tests
             return form;
         }
 
+        /// <summary>
+        /// Opens the main window with period 1 current and shows the screen that the given
+        /// button of the data screen opens.
+        /// </summary>
+        public static UWWTD2008MainForm StartOnDataScreen(string button)
+        {
+            UWWTDBaseCtrl.CurrentRep = at.zenterix.uwwtd2008.Items.ReportPeriod.LoadReportPeriod(1);
+            UWWTD2008MainForm form = Start();
+            Click(Content(form), "butData");
+            Click(Content(form), button);
+            return form;
+        }
+
         public static UWWTDBaseCtrl Content(UWWTD2008MainForm form)
         {
             return (UWWTDBaseCtrl)Get<object>(form.getSplitterPanel(), "content");

@@ -19,7 +19,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
         /// <summary>
         /// Counters that do not belong to one table; they are listed in every run's result.
         /// </summary>
-        public static readonly string[] SpecialCounters = { "RAWithoutCatchment", "DCPWithoutRA", "BigCities" };
+        private static readonly string[] SpecialCounters = { "RAWithoutCatchment", "DCPWithoutRA", "BigCities" };
 
         private DataAccessFactory dataFactory = DataAccessFactory.Instance;
         private DataRow repPeriod;
@@ -53,7 +53,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
         /// <summary>
         /// The text file of an interface class in the folder, named after its table class.
         /// </summary>
-        public static string TextFile(string folder, InterfaceBase table)
+        private static string TextFile(string folder, InterfaceBase table)
         {
             return Path.Combine(folder, table.GetType().Name.Substring(9) + ".txt");
         }
