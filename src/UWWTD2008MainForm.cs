@@ -147,16 +147,19 @@ namespace at.zenterix.uwwtd2008
         }
 
         /// <summary>
-        /// Runs an import or export of the current period and shows its counts and log; after an
-        /// import the screens load the period's data anew.
+        /// Asks for the folder or file of an import or export of the current period, runs it and
+        /// shows its counts and log; after an import the screens load the period's data anew.
+        /// Without a current period the user is told so before any dialog.
         /// </summary>
-        private void Transfer(string title, bool import, Func<ReportTransfer, LoggingClass> run)
+        private void Transfer(string title, bool import, Func<string> ask, Func<ReportTransfer, string, LoggingClass> run)
         {
             DataRow period = CurrentPeriodRow();
             if (period == null) return;
+            string path = ask();
+            if (path == null) return;
             try
             {
-                LoggingClass log = run(new ReportTransfer(period));
+                LoggingClass log = run(new ReportTransfer(period), path);
                 if (import) splitterPanel.UpdateDataSet();
                 LoggingDialog dlg = new LoggingDialog();
                 dlg.setLog(title, log);
@@ -183,26 +186,22 @@ namespace at.zenterix.uwwtd2008
 
         private void OnExportText(object sender, EventArgs e)
         {
-            string folder = AskFolder("Folder for the text files of the report period");
-            if (folder != null) Transfer("Export text files", false, t => t.ExportText(folder));
+            Transfer("Export text files", false, () => AskFolder("Folder for the text files of the report period"), (t, folder) => t.ExportText(folder));
         }
 
         private void OnImportText(object sender, EventArgs e)
         {
-            string folder = AskFolder("Folder that holds the text files to import");
-            if (folder != null) Transfer("Import text files", true, t => t.ImportText(folder));
+            Transfer("Import text files", true, () => AskFolder("Folder that holds the text files to import"), (t, folder) => t.ImportText(folder));
         }
 
         private void OnExportXml(object sender, EventArgs e)
         {
-            string file = AskFile(new SaveFileDialog());
-            if (file != null) Transfer("Export XML report", false, t => t.ExportXml(file));
+            Transfer("Export XML report", false, () => AskFile(new SaveFileDialog()), (t, file) => t.ExportXml(file));
         }
 
         private void OnImportXml(object sender, EventArgs e)
         {
-            string file = AskFile(new OpenFileDialog());
-            if (file != null) Transfer("Import XML report", true, t => t.ImportXml(file));
+            Transfer("Import XML report", true, () => AskFile(new OpenFileDialog()), (t, file) => t.ImportXml(file));
         }
 
         private void InitializeComponent()

@@ -34,7 +34,7 @@ namespace at.zenterix.uwwtd2008.tests
                 aggLatitude = 48.2m, aggLatitudeSpecified = true, aggLongitude = 16.37m, aggLongitudeSpecified = true,
                 aggGenerated = 2000000, bigID = "ATBC1", aggCalculation = "calc", aggChanges = "1", aggChangesComment = "merged",
                 aggPeriodOver = new DateTime(2005, 12, 31),
-                aggC1 = 99, aggC1Specified = true, aggMethodC1 = "M", aggC2 = 1, aggC2Specified = true, aggMethodC2 = "C",
+                aggC1 = 99.5m, aggC1Specified = true, aggMethodC1 = "M", aggC2 = 0.5m, aggC2Specified = true, aggMethodC2 = "C",
                 aggPercWithoutTreatment = 0.5m, aggPercWithoutTreatmentSpecified = true, aggMethodWithoutTreatment = "E",
                 aggPercPrimTreatment = 10, aggPercPrimTreatmentSpecified = true, aggPercSecTreatment = 89.5m, aggPercSecTreatmentSpecified = true,
                 aggPercStringentTreatment = 0, aggPercStringentTreatmentSpecified = true,

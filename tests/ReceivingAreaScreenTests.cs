@@ -62,9 +62,10 @@ namespace at.zenterix.uwwtd2008.tests
             {
                 DataGridView grid = Ui.Get<DataGridView>(Ui.Content(form), "gridAreas");
                 Assert.Equal(0, grid.Rows.Count);
-                System.Func<ReportTransfer, LoggingClass> import = t => t.ImportText(folder);
+                System.Func<string> ask = () => folder;
+                System.Func<ReportTransfer, string, LoggingClass> import = (t, f) => t.ImportText(f);
                 string log = Ui.Messages(() => typeof(UWWTD2008MainForm).GetMethod("Transfer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(form, new object[] { "Import text files", true, import }))[0];
+                    .Invoke(form, new object[] { "Import text files", true, ask, import }))[0];
                 Assert.StartsWith("Table\tSuccess\tFailed\r\nReceivingAreas\t1\t0\r\n", log);
                 Assert.Contains("RAWithoutCatchment\t0\t0", log);
                 Assert.Equal(1, Ui.Get<DataGridView>(Ui.Content(form), "gridAreas").Rows.Count);

@@ -67,8 +67,10 @@ namespace at.zenterix.uwwtd2008.tests
         {
             DataRow period = TestDb.ResetWithPeriod();
             var areas = new[] { Xml("ATCSA1", "CSA", "ATSA1"), Xml("ATSA1", "SA", null) };
+            areas[1].rcaPlantsSpecified = false;
             LoggingClass log = Run.ImportXml(Make, period, areas);
             Assert.Equal("", Run.Errors(log));
+            Assert.IsType<DBNull>(TestDb.Scalar("SELECT rcaPlants FROM T_ReceivingAreas WHERE rcaCode = 'ATSA1'"));
             UWWTD_DataUWWTD_Report report = Run.ExportXml(Make, period, out log);
             Assert.Equal("", Run.Errors(log));
             Assert.Equal(Run.Xml(areas), Run.Xml(report.ReceivingAreas));
@@ -98,6 +100,17 @@ namespace at.zenterix.uwwtd2008.tests
             Assert.Equal(1, log.getCounter("ReceivingAreas").SuccessCount);
             Assert.Equal(1, log.getCounter("ReceivingAreas").FailedCount);
             Assert.Equal("ERROR\tReceivingAreas\tRcaID ATNA: No designation criteria specified", Run.Errors(log));
+        }
+
+        [Fact]
+        public void TextExportLogsAFailingFieldUnderTheAreasOwnCode()
+        {
+            DataRow period = TestDb.ResetWithPeriod();
+            Run.Import(Make, period, Sa);
+            TestDb.Execute("UPDATE T_ReceivingAreas SET rcaState = NULL");
+            LoggingClass log;
+            Run.Export(Make, period, out log);
+            Assert.Contains("ERROR\tReceivingAreas\trca : ATSA1 - rcaState is Master Data", log.Lines);
         }
 
         [Fact]

@@ -58,6 +58,29 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         [Fact]
+        public void ScreenReopensOnTheStoredPeriodWhenAnotherReportersPeriodComesFirst()
+        {
+            TestDb.ResetWithPeriod();
+            TestDb.Execute("INSERT INTO T_Reporter (rptMState, rptMStateKey, rptMStateWert, rptFormRA, rptCulture) " +
+                "SELECT lovID, lovKey, lovWert, -1, 'en-US' FROM T_LOV WHERE lovName = 'MS' AND lovKey = 'DE'");
+            TestDb.Execute("INSERT INTO T_ReportPeriod (repID, rptID, repCode, repReportedPeriod) VALUES (2, 2, 'DE2008', '2008')");
+            TestDb.Execute("INSERT INTO T_ReportPeriod (repID, rptID, repCode, repReportedPeriod) VALUES (3, 2, 'DE2009', '2009')");
+            DataAccessFactory.Instance.initReporters();
+            Properties.Settings.Default.LastReportPeriod = 2;
+            UWWTD2008MainForm form = Ui.Start();
+            try
+            {
+                Ui.Click(Ui.Content(form), "butReporter");
+                Assert.Equal("DE2008", Ui.Get<TextBox>(Ui.Content(form), "reportID").Text);
+            }
+            finally
+            {
+                form.Close();
+                Properties.Settings.Default.LastReportPeriod = -1;
+            }
+        }
+
+        [Fact]
         public void ReportIdWithoutTheKeyOrUsedTwiceAndShortContactNameAreRefused()
         {
             TestDb.ResetWithPeriod();

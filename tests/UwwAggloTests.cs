@@ -38,6 +38,16 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         [Fact]
+        public void TextExportCountsALinkWithAnUnknownMethodAsFailed()
+        {
+            DataRow period = TestDb.ResetWithPeriod();
+            TestDb.Execute("INSERT INTO T_UWWTP_AGGLO (repID, aucUwwCode, aucAggCode, aucMethodPercEnteringUWWTP) VALUES (1, 'ATTP001', 'AT001', 9999)");
+            LoggingClass log;
+            Assert.Empty(Run.Export(Make, period, out log));
+            Assert.Equal(1, log.getCounter("UwwAgglo").FailedCount);
+        }
+
+        [Fact]
         public void XmlImportThenExportGivesTheSameLink()
         {
             DataRow period = TestDb.ResetWithPeriod();

@@ -765,11 +765,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     if (agglo.aggAccOverflowsSpecified) agglo.aggAccOverflows = (bool)aggReader["aggAccOverflows"];
                     agglo.aggBestTechnicalKnowledge = dataFactory.getLovRowByID(aggReader["aggBestTechnicalKnowledge"])["lovKey"] as string;
                     agglo.aggC1Specified = !(aggReader["aggC1"] is DBNull);
-                    // The value goes through long, which drops the fractional part. For example,
-                    // 12.7 becomes 12.
-                    if (agglo.aggC1Specified) agglo.aggC1 = (decimal)(long)Double.Parse(aggReader["aggC1"].ToString());
+                    if (agglo.aggC1Specified) agglo.aggC1 = (decimal)Double.Parse(aggReader["aggC1"].ToString());
                     agglo.aggC2Specified = !(aggReader["aggC2"] is DBNull);
-                    if (agglo.aggC2Specified) agglo.aggC2 = (decimal)(long)Double.Parse(aggReader["aggC2"].ToString());
+                    if (agglo.aggC2Specified) agglo.aggC2 = (decimal)Double.Parse(aggReader["aggC2"].ToString());
                     agglo.aggCalculation = aggReader["aggCalculation"] as string;
                     agglo.aggCapacitySpecified = !(aggReader["aggCapacity"] is DBNull);
                     if (agglo.aggCapacitySpecified) agglo.aggCapacity = (bool)aggReader["aggCapacity"];

@@ -433,10 +433,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                             }
                             if (!fldName.Equals("repCode"))
                             {
-                                // The message uses rcaCode from the fields array. At this point it
-                                // may still hold the previous row's code, or null on the first
-                                // row.
-                                if (!checkQAACRule(idr[fldName], fldName, repPeriod, false, "rca : " + fields[Array.IndexOf(rcaFldNames, "rcaCode")]))
+                                if (!checkQAACRule(idr[fldName], fldName, repPeriod, false, "rca : " + idr["rcaCode"]))
                                 {
                                     isFailed = true;
                                 }
@@ -921,8 +918,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     setParameterValue(cmdParent, i++, rca.rcaHydraulic);
                     setParameterValue(cmdParent, i++, rca.rcaAbsenceRisk);
                     setParameterValue(cmdParent, i++, rca.rcaDateArt54Specified ? (object)rca.rcaDateArt54 : null);
-                    // rcaPlants is bound without looking at its Specified flag.
-                    setParameterValue(cmdParent, i++, rca.rcaPlants);
+                    setParameterValue(cmdParent, i++, rca.rcaPlantsSpecified ? (object)rca.rcaPlants : null);
                     if (!rca.rcaPlantsCapacitySpecified)
                     {
                         setParameterValue(cmdParent, i++, null);

@@ -220,9 +220,10 @@ namespace at.zenterix.uwwtd2008.DataAccess {
                             reportSuccess();
 
                     } catch (Exception e) {
-                        // A row that throws is logged but not reported as failed, and no line is
-                        // written for it.
+                        // A row that throws is logged and reported as failed; no line is written
+                        // for it.
                         logError("Export UWWAGGLO " + rdrT["aucUwwCode"] + "," + rdrT["aucAggCode"] + " caused Exception: " + e.ToString());
+                        reportFail();
                     }
                 }
             } finally {

@@ -164,11 +164,12 @@ namespace at.zenterix.uwwtd2008.components
 
             if (currentReportPeriod != null)
             {
-                // Positions are row indices in the unfiltered tables. The parent reporter is
-                // located from the period's rptID.
+                // The reporter's position is its row index in the unfiltered table, located from
+                // the period's rptID; the period is then found in the list filtered to that reporter.
                 ReporterBindingSource.Position = dataSet.Tables["T_Reporter"].Rows.IndexOf(
                     dataSet.Tables["T_Reporter"].Rows.Find(currentReportPeriod["rptID"]));
-                ReportPeriodBindingSource.Position = dataSet.Tables["T_ReportPeriod"].Rows.IndexOf(currentReportPeriod);
+                for (int i = 0; i < ReportPeriodBindingSource.Count; i++)
+                    if (((DataRowView)ReportPeriodBindingSource[i]).Row == currentReportPeriod) ReportPeriodBindingSource.Position = i;
             }
 
             // Force initial set up of all GUI components
