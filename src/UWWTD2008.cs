@@ -7,6 +7,8 @@ using System.Data;
 using at.zenterix.uwwtd2008.Properties;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 
 namespace at.zenterix.uwwtd2008
 {
@@ -38,6 +40,13 @@ namespace at.zenterix.uwwtd2008
                 // Called before any form exists, so OLE Automation variant conversions use this
                 // setting for the whole run; flag 1 is passed as is.
                 UWWTD2008.SetVarConversionLocaleSetting(1);
+                // Mono hands an exception of an event handler to Application.ThreadException and,
+                // with no handler there, prints it and ends the program: thrown on from here, it
+                // leaves the message loop.
+                Application.ThreadException += delegate(object sender, ThreadExceptionEventArgs e)
+                {
+                    ExceptionDispatchInfo.Capture(e.Exception).Throw();
+                };
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
 
@@ -51,6 +60,8 @@ namespace at.zenterix.uwwtd2008
                 FatalErrorDialog dlg = new FatalErrorDialog();
                 dlg.setErrorMessage(ex.ToString());
                 dlg.ShowDialog();
+                // A window left by the message loop is closed now, not by the finalizer at exit.
+                if (mainForm != null) mainForm.Dispose();
             }
         }
 

@@ -133,6 +133,17 @@ namespace at.zenterix.uwwtd2008
         }
 
         /// <summary>
+        /// Mono validates every control of the window before it closes and cancels the close on
+        /// the first failure, without a message; .NET validates only the focused control. The
+        /// window closes from every screen.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            e.Cancel = false;
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>
         /// The current report period's row of the reporter data set; without a current period the
         /// user is told so and null is returned.
         /// </summary>

@@ -128,6 +128,26 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         [Fact]
+        public void StoredBigCityAnswerIsShown()
+        {
+            TestDb.ResetWithPeriod();
+            AddAgglomeration();
+            TestDb.Execute("INSERT INTO T_BigCity (bigCityID, bigCountryCode, bigCity) VALUES ('ATBC1', 'AT', 'Graz')");
+            TestDb.Execute("UPDATE T_Agglomerations SET bigID = (SELECT bigID FROM T_BigCity)");
+            CtrlAgglomerationsEdit screen;
+            UWWTD2008MainForm form = OpenAgglomerations(out screen);
+            try
+            {
+                Assert.Equal("Yes", Ui.Get<ComboBox>(screen, "mcomboBoxCity").Text);
+                Assert.True(Ui.Get<ComboBox>(screen, "mcomboBoxSelectCity").Visible);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void CollectingSystemValuesOfTheAgglomerationAreSaved()
         {
             TestDb.ResetWithPeriod();

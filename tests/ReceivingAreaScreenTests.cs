@@ -51,6 +51,29 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         [Fact]
+        public void GroupedAndEmptiedNumberBoxesValidateAndSaveAsNumberAndNull()
+        {
+            TestDb.ResetWithPeriod();
+            TestDb.Execute("INSERT INTO T_ReceivingAreas (repID, rcaType, rcaCode, rcaName, rcaPlantsCapacity, rcaNIncomingMeasured) VALUES (1, ?, 'ATA58', 'Austria', 500000, 1500)",
+                AgglomerationScreenTests.Lov("RATYP", "A58"));
+            UWWTD2008MainForm form = Ui.StartOnDataScreen("butReceivingAreas");
+            try
+            {
+                Ui.Click(Ui.Content(form), "butOpen");
+                CtrlRaArt5854 screen = (CtrlRaArt5854)Ui.Content(form);
+                Assert.Equal("500,000", Ui.Get<TextBox>(screen, "txtSumOrganicLoadUWWTPs").Text);
+                Ui.Get<TextBox>(screen, "txtNIncomingMeasured").Text = "";
+                Assert.True(screen.ValidateChildren());
+                Assert.Equal(new[] { "Save Operation completed successfully" }, Ui.Messages(() => Ui.Click(screen, "linkSave")));
+                Assert.Equal("500000|", TestDb.Scalar("SELECT rcaPlantsCapacity || '|' || IFNULL(rcaNIncomingMeasured, '') FROM T_ReceivingAreas"));
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
         public void AnImportShowsItsRowsOnTheOpenScreenWithTheCountsAndLog()
         {
             TestDb.ResetWithPeriod();

@@ -316,14 +316,15 @@ namespace at.zenterix.uwwtd2008.components
         private void checkBigCityYN(DataRowView row)
         {
             // Yes/no value 0 means no big city is linked and 1 means one is; these match the
-            // lovKey member used by mcomboBoxCity.
+            // lovKey member used by mcomboBoxCity, which holds them as text: Mono, unlike .NET,
+            // selects no item for the numbers 0 and 1.
             if (row["bigID"] is DBNull || row["bigID"] == null)
             {
-                mcomboBoxCity.SelectedValue = 0;
+                mcomboBoxCity.SelectedValue = "0";
             }
             else
             {
-                mcomboBoxCity.SelectedValue = 1;
+                mcomboBoxCity.SelectedValue = "1";
             }
         }
 

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Reflection;
 using System.Windows.Forms;
 using at.zenterix.uwwtd2008.components;
 using at.zenterix.uwwtd2008.DataAccess;
@@ -40,26 +42,33 @@ namespace at.zenterix.uwwtd2008.workspaces
                 ctrl.PerformDataBinding(dataSet);
             }
             ctrl.OpenForm();
-            KeepEmptyDatesNull(ctrl);
+            ParseAsOnDotNet(ctrl);
         }
 
         /// <summary>
-        /// Mono's Binding writes DateTime.MinValue for an emptied date box where .NET writes
-        /// DBNull: every binding of the screen parses empty text for a date as DBNull.
+        /// Mono's Binding converts a box's text with the column type's converter, which refuses
+        /// empty text and group separators ("500,000") and so keeps the focus in the box; for an
+        /// emptied date box it writes DateTime.MinValue. As on .NET, every binding of the screen
+        /// parses empty text for a type other than text as DBNull, and a number's text with
+        /// NumberStyles.Any in the current culture.
         /// </summary>
-        private static void KeepEmptyDatesNull(Control control)
+        private static void ParseAsOnDotNet(Control control)
         {
             foreach (Binding binding in control.DataBindings)
             {
-                binding.Parse -= ParseEmptyDate;
-                binding.Parse += ParseEmptyDate;
+                binding.Parse -= ParseText;
+                binding.Parse += ParseText;
             }
-            foreach (Control child in control.Controls) KeepEmptyDatesNull(child);
+            foreach (Control child in control.Controls) ParseAsOnDotNet(child);
         }
 
-        private static void ParseEmptyDate(object sender, ConvertEventArgs e)
+        private static void ParseText(object sender, ConvertEventArgs e)
         {
-            if (e.DesiredType == typeof(DateTime) && "".Equals(e.Value)) e.Value = DBNull.Value;
+            string text = e.Value as string;
+            if (text == null || e.DesiredType == typeof(string)) return;
+            MethodInfo parse = e.DesiredType.GetMethod("Parse", new[] { typeof(string), typeof(NumberStyles), typeof(IFormatProvider) });
+            if (text == "") e.Value = DBNull.Value;
+            else if (parse != null) e.Value = parse.Invoke(null, new object[] { text, NumberStyles.Any, CultureInfo.CurrentCulture });
         }
 
         public void setMemberState(string name)
