@@ -61,8 +61,7 @@ namespace at.zenterix.uwwtd2008.tests
         public void ScreenReopensOnTheStoredPeriodWhenAnotherReportersPeriodComesFirst()
         {
             TestDb.ResetWithPeriod();
-            TestDb.Execute("INSERT INTO T_Reporter (rptMState, rptMStateKey, rptMStateWert, rptFormRA, rptCulture) " +
-                "SELECT lovID, lovKey, lovWert, -1, 'en-US' FROM T_LOV WHERE lovName = 'MS' AND lovKey = 'DE'");
+            TestDb.AddReporter("DE");
             TestDb.Execute("INSERT INTO T_ReportPeriod (repID, rptID, repCode, repReportedPeriod) VALUES (2, 2, 'DE2008', '2008')");
             TestDb.Execute("INSERT INTO T_ReportPeriod (repID, rptID, repCode, repReportedPeriod) VALUES (3, 2, 'DE2009', '2009')");
             DataAccessFactory.Instance.initReporters();

@@ -91,14 +91,22 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         /// <summary>
+        /// Stores the reporter of the member state, with the en-US culture.
+        /// </summary>
+        public static void AddReporter(string state)
+        {
+            Execute("INSERT INTO T_Reporter (rptMState, rptMStateKey, rptMStateWert, rptFormRA, rptCulture) " +
+                "SELECT lovID, lovKey, lovWert, -1, 'en-US' FROM T_LOV WHERE lovName = 'MS' AND lovKey = ?", state);
+        }
+
+        /// <summary>
         /// A fresh database with the reporter of the member state and one report period; returns
         /// the period's row of the reporter data set, as the interfaces get it.
         /// </summary>
         public static DataRow ResetWithPeriod(string state = "AT", string repCode = "AT2008")
         {
             Reset();
-            Execute("INSERT INTO T_Reporter (rptMState, rptMStateKey, rptMStateWert, rptFormRA, rptCulture) " +
-                "SELECT lovID, lovKey, lovWert, -1, 'en-US' FROM T_LOV WHERE lovName = 'MS' AND lovKey = ?", state);
+            AddReporter(state);
             Execute("INSERT INTO T_ReportPeriod (rptID, repCode, repReportedPeriod, repSituationAt) VALUES (1, ?, '2008', '2008-12-31 00:00:00.000')", repCode);
             DataAccessFactory.Instance.initReporters();
             return DataAccessFactory.Instance.getRepPeridodforRepID(1);
