@@ -66,7 +66,7 @@ namespace at.zenterix.uwwtd2008
         }
 
         [DllImport("oleaut32.dll")]
-        public static extern int SetVarConversionLocaleSetting(UInt64 flags);
+        public static extern int SetVarConversionLocaleSetting(UInt32 flags);
 
         private static void InitializeDBConnection()
         {

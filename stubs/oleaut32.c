@@ -5,7 +5,7 @@
  * call succeeds (S_OK). Built by stubs/stubs.targets as liboleaut32.so beside the exe, where Mono
  * finds it for [DllImport("oleaut32.dll")].
  */
-int SetVarConversionLocaleSetting(unsigned long long flags)
+int SetVarConversionLocaleSetting(unsigned int flags)
 {
     (void)flags;
     return 0;

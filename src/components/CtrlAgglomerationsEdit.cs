@@ -1032,7 +1032,7 @@ namespace at.zenterix.uwwtd2008.components
             currentRow = null;
             if (dataSet.HasChanges())
             {
-                UWWTD2008.SetVarConversionLocaleSetting(1UL);
+                UWWTD2008.SetVarConversionLocaleSetting(1U);
                 IDbConnection conn = mDataFactory.GetConnection();
                 try
                 {

@@ -56,18 +56,15 @@ namespace at.zenterix.uwwtd2008.xml
 			 ret.aggC1Specified = !(rdr["aggC1"] is System.DBNull);
 			 if (ret.aggC1Specified)
 			 {
-			  // The double parse and the long cast drop the fraction toward zero before the value
-			  // becomes a decimal. For example, "1234.9" gives 1234 and "-2.5" gives -2.
 			  // double.Parse uses the current culture, so the decimal separator must match it.
-			  ret.aggC1 = (decimal)(long)double.Parse(rdr["aggC1"].ToString());
+			  ret.aggC1 = (decimal)double.Parse(rdr["aggC1"].ToString());
 			 }
         
           
 			 ret.aggC2Specified = !(rdr["aggC2"] is System.DBNull);
 			 if (ret.aggC2Specified)
 			 {
-			  // Same truncation as aggC1: "880.6" is reported as 880.
-			  ret.aggC2 = (decimal)(long)double.Parse(rdr["aggC2"].ToString());
+			  ret.aggC2 = (decimal)double.Parse(rdr["aggC2"].ToString());
 			 }
         
           
@@ -222,7 +219,7 @@ namespace at.zenterix.uwwtd2008.xml
           ret.aggVideoInspections = (bool)rdr["aggVideoInspections"];
           }
 
-          // bigID in the report holds the city name, not the numeric id. The id is resolved
+          // bigID in the report holds the big city's code, not the numeric id. The id is resolved
           // through T_BIGCITY with a single positional "?" parameter.
           if (rdr["bigID"] is DBNull)
           {
@@ -230,7 +227,7 @@ namespace at.zenterix.uwwtd2008.xml
           }
           else
           {
-              IDbCommand cmd = dataFactory.CreateCommand("SELECT bigCity FROM T_BIGCITY WHERE bigID = ?", conn);
+              IDbCommand cmd = dataFactory.CreateCommand("SELECT bigCityID FROM T_BIGCITY WHERE bigID = ?", conn);
               cmd.Parameters.Add(dataFactory.CreateParameter("@bigID", DbType.Int32, 0, "bigID", rdr["bigID"]));
               // ExecuteScalar returns null when no row matches, and as string also turns a DBNull
               // result into null. In both cases bigID is left out.
