@@ -90,6 +90,18 @@ namespace at.zenterix.uwwtd2008.tests
         }
 
         [Fact]
+        public void TextImportLinksThePlantAndAreaOfItsOwnPeriod()
+        {
+            PeriodWithPlantAndArea();
+            DataRow period = TestDb.AddPeriod("AT2010");
+            TestDb.Execute("INSERT INTO T_UWWTPS (repID, uwwCode, uwwName) VALUES (2, 'ATTP001', 'Simmering')");
+            TestDb.Execute("INSERT INTO T_ReceivingAreas (repID, rcaCode, rcaName) VALUES (2, 'ATRCA1', 'Danube')");
+            Run.Import(Make, period, Line.Replace("AT2008", "AT2010"));
+            Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM T_DischargePoints d JOIN T_UWWTPS u ON d.uwwID = u.uwwID " +
+                "JOIN T_ReceivingAreas r ON d.rcaID = r.rcaID WHERE d.repID = 2 AND u.repID = 2 AND r.repID = 2")));
+        }
+
+        [Fact]
         public void TextExportCountsPointsWithoutReceivingAreaUnderDCPWithoutRA()
         {
             DataRow period = PeriodWithPlantAndArea();

@@ -68,6 +68,7 @@ namespace at.zenterix.uwwtd2008.tests
             DataRow period = TestDb.ResetWithPeriod();
             var areas = new[] { Xml("ATCSA1", "CSA", "ATSA1"), Xml("ATSA1", "SA", null) };
             areas[1].rcaPlantsSpecified = false;
+            areas[1].rcaPIncomingCalculatedSpecified = false;
             LoggingClass log = Run.ImportXml(Make, period, areas);
             Assert.Equal("", Run.Errors(log));
             Assert.IsType<DBNull>(TestDb.Scalar("SELECT rcaPlants FROM T_ReceivingAreas WHERE rcaCode = 'ATSA1'"));
@@ -87,7 +88,22 @@ namespace at.zenterix.uwwtd2008.tests
             Assert.Contains("ERROR\tReceivingAreas\tline: 2 - rcaState has incorrect value for 'STAT' (7); Allowed: 0, 1", log.Lines);
             Assert.Contains("ERROR\tReceivingAreas\tline: 3 - rcaType has incorrect value for 'RATYP' (XX)", log.Lines);
             Assert.Contains("ERROR\tReceivingAreas\tline: 4 - rcaName is Master Data", log.Lines);
-            Assert.Contains("ERROR\tReceivingAreas\tReceiving Area ATSA1 is not unique", log.Lines);
+            Assert.Contains("ERROR\tReceivingAreas\tException: Receiving Area ATSA1 is not unique;", log.Lines);
+            Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM T_ReceivingAreas WHERE rcaCode = 'ATSA1' OR rcaCode IS NULL")));
+        }
+
+        [Fact]
+        public void AnAreaWithoutTypeAndCriteriaIsStillExportedToTextAndXml()
+        {
+            DataRow period = TestDb.ResetWithPeriod();
+            Run.Import(Make, period, Sa);
+            TestDb.Execute("UPDATE T_ReceivingAreas SET rcaType = NULL, rcaANitro = NULL, rcaAPhos = NULL, rcaB = NULL, rcaC = NULL");
+            LoggingClass log;
+            Assert.Single(Run.Export(Make, period, out log));
+            Assert.Equal(1, log.getCounter("ReceivingAreas").FailedCount);
+            UWWTD_DataUWWTD_Report report = Run.ExportXml(Make, period, out log);
+            Assert.Equal("ATSA1", Assert.Single(report.ReceivingAreas).rcaCode);
+            Assert.Equal("ERROR\tReceivingAreas\tRcaID ATSA1: No designation criteria specified", Run.Errors(log));
         }
 
         [Fact]

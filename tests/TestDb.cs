@@ -20,11 +20,12 @@ namespace at.zenterix.uwwtd2008.tests
             // libgdiplus can crash when a font is freed on the finalizer thread meanwhile.
             System.GC.Collect();
             System.GC.WaitForPendingFinalizers();
-            UWWTDBaseCtrl.CurrentRep = null;
+            // The database is made anew before the factory is first used: it reads the reporters.
             File.Delete(DbFile);
             ProcessStartInfo psi = new ProcessStartInfo("sqlite3", DbFile + " \".read schema.sql\"");
             psi.UseShellExecute = false;
             Process.Start(psi).WaitForExit();
+            UWWTDBaseCtrl.CurrentRep = null;
             DataAccessFactory.Instance.initReporters();
         }
 
@@ -107,9 +108,17 @@ namespace at.zenterix.uwwtd2008.tests
         {
             Reset();
             AddReporter(state);
+            return AddPeriod(repCode);
+        }
+
+        /// <summary>
+        /// Adds a report period of the first reporter and returns its row, as ResetWithPeriod.
+        /// </summary>
+        public static DataRow AddPeriod(string repCode)
+        {
             Execute("INSERT INTO T_ReportPeriod (rptID, repCode, repReportedPeriod, repSituationAt) VALUES (1, ?, '2008', '2008-12-31 00:00:00.000')", repCode);
             DataAccessFactory.Instance.initReporters();
-            return DataAccessFactory.Instance.getRepPeridodforRepID(1);
+            return DataAccessFactory.Instance.getRepPeridodforRepID(DataAccessFactory.Instance.getRepIDforReportCode(repCode));
         }
     }
 }

@@ -81,9 +81,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
 				
 			}
 
-			// This runs once, when the singleton is created. initReporters swallows every
-			// exception, so dsReporters can stay null or only partly filled when the database
-			// cannot be reached.
+			// This runs once, when the singleton is created. An exception of initReporters, such as
+			// a database that cannot be reached, reaches the caller.
 			this.initReporters();
 
 		}
@@ -175,8 +174,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					if (!this.dsReporters.Relations.Contains("T_Lov_T_Reporter"))
 					{
 						// rptMState refers to a lovID in the T_Lov rows whose lovName is 'MS'. A
-						// reporter whose state is not among those rows makes the fill fail, and
-						// the exception is swallowed.
+						// reporter whose state is not among those rows makes the fill fail.
 						this.dsReporters.Relations.Add("T_Lov_T_Reporter", this.dsReporters.Tables["T_Lov"].Columns["lovID"], this.dsReporters.Tables["T_Reporter"].Columns["rptMState"]);
 					}
 				}
@@ -190,7 +188,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			}
 			catch (Exception)
 			{
-
+				throw;
 			}
 		}
 
@@ -440,7 +438,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 				{
 					((OleDbDataAdapter)adapter).Update(ds, tableName);
 					// AcceptChanges runs only after a successful Update. A concurrency conflict is
-					// only logged, so the rows stay modified and are not rethrown.
+					// logged and thrown on, and the rows stay modified.
 					ds.Tables[tableName].AcceptChanges();
 				}
 				else if (adapter is System.Data.Odbc.OdbcDataAdapter)
@@ -454,6 +452,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 				System.Diagnostics.EventLog.WriteEntry("UWWTD2008",
 					"Exception while saving: " + ex.Message,
 					System.Diagnostics.EventLogEntryType.Warning, 0, 0, Encoding.ASCII.GetBytes(ex.StackTrace));
+				throw;
 			}
 		}
 
@@ -529,7 +528,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 
 		public System.Data.DataTable getBigCitiesForCurrentReporter()
 		{
-			if (this.commonDataSet == null)
+			if (this.commonDataSet == null || this.currentReportPeriod == null)
 			{
 				throw new System.ArgumentException("The current Reporter cannot be used. Please select a reporter first");
 			}
@@ -565,7 +564,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 		public System.Data.DataTable getNUTSTableForCurrentReporter()
 		{
 
-			if (this.commonDataSet == null)
+			if (this.commonDataSet == null || this.currentReportPeriod == null)
 			{
 				throw new System.ArgumentException("The current Reporter cannot be used. Please select a reporter first");
 			}

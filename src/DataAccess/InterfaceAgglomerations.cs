@@ -885,6 +885,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     reportFail();
                 }
             }
+            aggReader.Close();
 
             // Only the rows that reached outData are exported. A row that threw an exception is
             // logged and omitted.

@@ -104,6 +104,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
 						this.reportFail();
 				}
 			}
+			rdr.Close();
+			cmd.Dispose();
 			// The report gets every read record, including those that failed their checks.
 			report.BigCityDischargers = lst.ToArray();
 		}
@@ -134,6 +136,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					insertCmd.ExecuteNonQuery();
 				}
 			}
+			insertCmd.Dispose();
+			existCmd.Dispose();
 		}
 
 		/// <summary>

@@ -97,10 +97,12 @@ namespace at.zenterix.uwwtd2008.DataAccess
             // be detected within one import.
             ArrayList codesAlreadyImported = new ArrayList();
             // Create resources
-            IDbCommand uwwIDCmd = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE uwwCode = ?;", conn, trans);
+            IDbCommand uwwIDCmd = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE repID = ? and uwwCode = ?;", conn, trans);
+            uwwIDCmd.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter uwwCodePrm = dataFactory.CreateParameter("@uwwCode", DbType.String, 32, "uwwCode", null);
             uwwIDCmd.Parameters.Add(uwwCodePrm);
-            IDbCommand rcaIDCmd = dataFactory.CreateCommand("SELECT rcaID FROM T_ReceivingAreas WHERE rcaCode = ?;", conn, trans);
+            IDbCommand rcaIDCmd = dataFactory.CreateCommand("SELECT rcaID FROM T_ReceivingAreas WHERE repID = ? and rcaCode = ?;", conn, trans);
+            rcaIDCmd.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter rcaCodePrm = dataFactory.CreateParameter("@rcaCode", DbType.String, 32, "rcaCode", null);
             rcaIDCmd.Parameters.Add(rcaCodePrm);
             logInfo("========================================================================");
@@ -177,7 +179,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                                 break;
                                             case "uwwID":
                                                 // The text holds the plant code. It is resolved to
-                                                // uwwID through T_UWWTPS, matched on uwwCode alone.
+                                                // the uwwID of the plant of this report period.
                                                 uwwCodePrm.Value = flds[i];
                                                 value = uwwIDCmd.ExecuteScalar();
                                                 setParameterValue(cmd, fldNbr, value);
@@ -259,12 +261,11 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                                 setParameterValue(cmd, fldNbr, value);
                                                 break;
                                             case "dcpCode":
-                                                // A repeated code marks the record as failed, and
-                                                // its dcpCode parameter is not set on this command.
-                                                // The insert still runs afterwards.
+                                                // A repeated code fails the record, and it is not
+                                                // inserted.
                                                 if (codesAlreadyImported.Contains(flds[i]))
                                                 {
-                                                    qaacViolated = true;
+                                                    throw new ArgumentException("Discharge Point " + flds[i] + " is not unique");
                                                 }
                                                 else
                                                 {
@@ -526,6 +527,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     reportFail();
                 }
             }
+            reader.Close();
             // Rows that threw are not in the array, so the report can hold fewer points than the
             // table has rows.
             report.DischargePoints = xmlDcps.ToArray();

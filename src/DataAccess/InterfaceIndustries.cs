@@ -389,6 +389,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					reportFail();
 				}
             }
+            rdr.Close();
             // Only records built without an exception are included; failed rows are left out of
             // the report.
             report.Industries = indColl.ToArray();

@@ -118,7 +118,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 							{
 								rowOk = true;
 							}
-							if ( parts[ i ].Length > 0 )
+							if ( parts[ i ].Length > 0 || fldName.Equals( "rptMStateKey" ) )
 							{
 								switch ( fldName )
 								{
@@ -426,6 +426,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					reportFail();
 				}
 			}
+			reader.Close();
 			if ( list.Count > 0 )
 				report.MSLevel = list.ToArray()[ 0 ];
 			// An empty period is reported as a failure, even though nothing was written.

@@ -268,11 +268,10 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                     }
                                     break;
                                 case "rcaCode":
+                                    // A repeated code fails the line, and it is not inserted.
                                     if (ids.Contains(fields[i]))
                                     {
-                                        logError("Receiving Area " + fields[i] + " is not unique");
-                                        isFailed = true;
-                                        break;
+                                        throw new ArgumentException("Receiving Area " + fields[i] + " is not unique");
                                     }
                                     ids.Add(fields[i]);
                                     setParameterValue(cmd, i, fields[i]);
@@ -459,7 +458,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                         // The type column comes earlier in rcaFldNames, so it is
                                         // already filled for this row. A CSA area with no link is
                                         // counted as RAWithoutCatchment.
-                                        if (fields[Array.IndexOf(rcaFldNames, "rcaType")].Equals("CSA"))
+                                        if ("CSA".Equals(fields[Array.IndexOf(rcaFldNames, "rcaType")]))
                                         {
                                             logger.reportFail("RAWithoutCatchment");
                                         }
@@ -590,7 +589,6 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     {
                         ((IDbDataParameter)cmdSelectRca.Parameters[0]).Value = idr["rcaSensitiveArea"];
                         x.rcaSensitiveArea = cmdSelectRca.ExecuteScalar() as string;
-                        cmdSelect.Dispose();
                     }
                     // The ...Specified flag is set to true first and cleared for null, so the XML
                     // serializer leaves out fields that are null in the database.
@@ -750,7 +748,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         x.rcaArt54Applied = (bool)idr["rcaArt54Applied"];
 
                     // check designation criteria according to Directive
-                    if (!(x.rcaANitro || x.rcaAPhos || x.rcaB || x.rcaC || x.rcaType.Equals("A58")))
+                    if (!(x.rcaANitro || x.rcaAPhos || x.rcaB || x.rcaC || "A58".Equals(x.rcaType)))
                     {
                         logError("RcaID " + x.rcaCode + ": No designation criteria specified");
                         isFailed = true;
@@ -792,6 +790,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     reportFail();
                 }
             }
+            idr.Close();
+            cmdSelect.Dispose();
+            cmdSelectRca.Dispose();
             report.ReceivingAreas = xdata.ToArray();
         }
 
@@ -970,7 +971,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         }
                     }
                     //BugFix 5349
-                    if (!rca.rcaPlantsCapacitySpecified)
+                    if (!rca.rcaPlantsCapacitySpecified || !rca.rcaPIncomingCalculatedSpecified)
                     {
                         setParameterValue(cmdParent, i++, null);
                     }

@@ -176,12 +176,12 @@ namespace at.zenterix.uwwtd2008.DataAccess
 		//												IMPORT
 
 		public override void importData(StreamReader rdr, DataRow repPeriod) {
-			// Never added to in this method, so the uwwCode duplicate check below never matches
-			// within one text import.
+			// The plant codes of the lines before, for the uwwCode duplicate check below.
 			ArrayList importedIDs = new ArrayList();
 
 			// Prepared once and reused for every line; only the aggCode value changes per record.
-			IDbCommand updAggIDCommand = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE aggCode = ?;", conn, trans);
+			IDbCommand updAggIDCommand = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
+			updAggIDCommand.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
 			IDataParameter selAggCodeParam = dataFactory.CreateParameter("@aggCode", DbType.String, 32, "aggCode", null);
 			updAggIDCommand.Parameters.Add(selAggCodeParam);
 
@@ -239,10 +239,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
 										value = dataFactory.getLovRowByKey("STAT",fields[i])["lovID"];
 										setParameterValue(cmd, i, value);break;
 									case "uwwCode" :
-										// Because this continue is inside the for loop, it only
-										// skips binding the code; the row would still be inserted
-										// without it.
-										if(importedIDs.Contains(fields[i])) continue;
+										// A repeated code fails the line, and it is not inserted.
+										if(importedIDs.Contains(fields[i])) throw new ArgumentException("UWWTP "+fields[i]+" is not Unique");
+										importedIDs.Add(fields[i]);
 										setParameterValue(cmd, i, fields[i]);break;
 									case "aggID" :
 										// Always true here, since empty fields were already routed
@@ -462,7 +461,6 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			
 			setParameterValue(selCommand, "@repID", repPeriod["repID"]);
 			IDataReader rdr = selCommand.ExecuteReader();
-			// This reader is never closed here, so the connection stays busy until it is.
 			while(rdr.Read()) {
 			  bool valuesOK = true;
 				try{
@@ -710,6 +708,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					reportFail();
 				}
 			}
+			rdr.Close();
 			// Replaces any UWWTP list already on the report, so calling this again for another
 			// period keeps only the last one.
 			report.UWWTPs = (UWWTD_DataUWWTD_ReportUWWTP[]) uwwtps.ToArray(typeof(UWWTD_DataUWWTD_ReportUWWTP));
@@ -721,7 +720,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			UWWTD_DataUWWTD_ReportUWWTP[] uwwtps = collection as UWWTD_DataUWWTD_ReportUWWTP[];
 			ArrayList importedIDs = new ArrayList();
 			
-			IDbCommand cmdAgg = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE aggCode = ?;", conn, trans);
+			IDbCommand cmdAgg = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
+			cmdAgg.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
 			IDataParameter aggCode = dataFactory.CreateParameter("@aggCode", DbType.String,32, "aggCode", null);
 			cmdAgg.Parameters.Add(aggCode);
 			// Prepared but never executed in this method.

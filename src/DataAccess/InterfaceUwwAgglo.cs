@@ -53,10 +53,12 @@ namespace at.zenterix.uwwtd2008.DataAccess {
         }
 
         public override void importData(StreamReader rdr, DataRow repPeriod) {
-            IDbCommand cmdUwwID = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE uwwCode = ?;", conn, trans);
+            IDbCommand cmdUwwID = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE repID = ? and uwwCode = ?;", conn, trans);
+            cmdUwwID.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter prmUwwID = dataFactory.CreateParameter("@uwwCode", DbType.String, 32, "uwwCode", null);
             cmdUwwID.Parameters.Add(prmUwwID);
-            IDbCommand cmdAggID = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE aggCode = ?;", conn, trans);
+            IDbCommand cmdAggID = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
+            cmdAggID.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter prmAggID = dataFactory.CreateParameter("@aggCode", DbType.String, 32, "aggCode", null);
             cmdAggID.Parameters.Add(prmAggID);
             //for name-checks
@@ -101,17 +103,16 @@ namespace at.zenterix.uwwtd2008.DataAccess {
 
                         if (sFldName.Equals("exportDate")) continue;
 
-                        // An empty field is stored as NULL and is never passed through the QA/AC
-                        // check, so a missing mandatory code is not reported here.
-                        if (fields[i].Length <= 0) {
-                            setParameterValue(cmd, i, null);
-                            continue;
-                        }
-
                         Object value = fields[i];
 
                         if (!checkQAACRule(value, sFldName, repPeriod, true, null))
                             checkFailed = true;
+
+                        // An empty field is stored as NULL.
+                        if (fields[i].Length <= 0) {
+                            setParameterValue(cmd, i, null);
+                            continue;
+                        }
 
                         switch (sFldName) {
                             case "repCode":
@@ -296,6 +297,7 @@ namespace at.zenterix.uwwtd2008.DataAccess {
                     reportFail();
                 }
             }
+            rdrT.Close();
             report.UwwtpAgglos = uwwCol.ToArray();
         }
 
@@ -308,10 +310,12 @@ namespace at.zenterix.uwwtd2008.DataAccess {
             Object collection,
             DataRow repPeriod) {
             at.zenterix.uwwtd2008.xml.UWWTD_DataUWWTD_ReportUwwtpAgglo[] uwwCol = (at.zenterix.uwwtd2008.xml.UWWTD_DataUWWTD_ReportUwwtpAgglo[])collection;
-            IDbCommand cmdUwwID = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE uwwCode = ?;", conn, trans);
+            IDbCommand cmdUwwID = dataFactory.CreateCommand("SELECT uwwID FROM T_UWWTPS WHERE repID = ? and uwwCode = ?;", conn, trans);
+            cmdUwwID.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter prmUwwID = dataFactory.CreateParameter("@uwwCode", DbType.String, 32, "uwwCode", null);
             cmdUwwID.Parameters.Add(prmUwwID);
-            IDbCommand cmdAggID = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE aggCode = ?;", conn, trans);
+            IDbCommand cmdAggID = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
+            cmdAggID.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
             IDataParameter prmAggID = dataFactory.CreateParameter("@aggCode", DbType.String, 32, "aggCode", null);
             cmdAggID.Parameters.Add(prmAggID);
             //for name-checks
