@@ -423,7 +423,7 @@ namespace at.zenterix.uwwtd2008.components
             if (ShowConfirmDelete())
             {
                 // CancelEdit before Delete throws away unsaved field edits; the deletion is then
-                // written at once through OnSave.
+                // written at once through OnSave, without checking the row that becomes current.
                 currentRow.CancelEdit();
                 currentRow.Delete();
                 OnSave(null, null);
@@ -1014,12 +1014,12 @@ namespace at.zenterix.uwwtd2008.components
 
         /// <summary>
         /// Validation runs before EndEdit, so an invalid record stays in edit mode and the user can
-        /// keep correcting it.
+        /// keep correcting it. A deletion (no sender) is written without it.
         /// </summary>
         private void OnSave(object sender, LinkLabelLinkClickedEventArgs e)
         {
             String invalid = "";
-            if (!ValidateForm(ref invalid, (currentRow != null ? currentRow.Row.RowState : DataRowState.Detached)))
+            if (sender != null && !ValidateForm(ref invalid, (currentRow != null ? currentRow.Row.RowState : DataRowState.Detached)))
             {
                 MessageBox.Show(this, "Please correct Form Errors before save:\r\n" + invalid, "Form not valid", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;

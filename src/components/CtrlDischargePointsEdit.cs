@@ -649,7 +649,7 @@ namespace at.zenterix.uwwtd2008.components {
                 txtCode.BackColor = UWWTD2008.ColNorm;
                 txtCode.ReadOnly = true;
                 txtName.BackColor = UWWTD2008.ColNorm;
-                txtCode.ReadOnly = true;
+                txtName.ReadOnly = true;
                 txtLatitude.BackColor = UWWTD2008.ColNorm;
                 txtLatitude.ReadOnly = true;
                 txtLongitude.BackColor = UWWTD2008.ColNorm;

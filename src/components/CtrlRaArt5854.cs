@@ -89,7 +89,7 @@ namespace at.zenterix.uwwtd2008.components
 				}
 				dataSet.RejectChanges();
 			}
-			if (currentRow.Row.RowState == DataRowState.Added)
+			if (currentRow != null && currentRow.Row.RowState == DataRowState.Added)
 			{
 				dataSet.Tables[TNAME_RA].Rows.Remove(currentRow.Row);
 			}
@@ -146,7 +146,10 @@ namespace at.zenterix.uwwtd2008.components
 	
 			// Opens an edit on the current row so that leaving with Back or Save can close it with
 			// EndEdit.
-			currentRow.BeginEdit();
+			if (currentRow != null)
+			{
+				currentRow.BeginEdit();
+			}
 		}
 
 		public override void PerformDataBinding(DataSet dataSet)
@@ -337,10 +340,13 @@ namespace at.zenterix.uwwtd2008.components
 			if (ShowConfirmDelete())
 			{
 				// A row that was never stored exists only in memory, so it is just removed from
-				// the table; a stored row is marked deleted and the deletion is written by
-				// saveData.
-				if ((currentRow.Row.RowState == DataRowState.Added)
-					|| (currentRow.Row.RowState == DataRowState.Detached))
+				// the table, or discarded when it was never added to it; a stored row is marked
+				// deleted and the deletion is written by saveData.
+				if (currentRow.Row.RowState == DataRowState.Detached)
+				{
+					currentRow.CancelEdit();
+				}
+				else if (currentRow.Row.RowState == DataRowState.Added)
 				{
 					dataSet.Tables[TNAME_RA].Rows.Remove(currentRow.Row);
 				}
