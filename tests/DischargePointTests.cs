@@ -24,9 +24,14 @@ namespace at.zenterix.uwwtd2008.tests
         static DataRow PeriodWithPlantAndArea()
         {
             DataRow period = TestDb.ResetWithPeriod();
-            TestDb.Execute("INSERT INTO T_UWWTPS (repID, uwwCode, uwwName) VALUES (1, 'ATTP001', 'Simmering')");
-            TestDb.Execute("INSERT INTO T_ReceivingAreas (repID, rcaCode, rcaName) VALUES (1, 'ATRCA1', 'Danube')");
+            AddPlantAndArea(1);
             return period;
+        }
+
+        static void AddPlantAndArea(int repID)
+        {
+            TestDb.Execute("INSERT INTO T_UWWTPS (repID, uwwCode, uwwName) VALUES (?, 'ATTP001', 'Simmering')", repID);
+            TestDb.Execute("INSERT INTO T_ReceivingAreas (repID, rcaCode, rcaName) VALUES (?, 'ATRCA1', 'Danube')", repID);
         }
 
         /// <summary>
@@ -94,8 +99,7 @@ namespace at.zenterix.uwwtd2008.tests
         {
             PeriodWithPlantAndArea();
             DataRow period = TestDb.AddPeriod("AT2010");
-            TestDb.Execute("INSERT INTO T_UWWTPS (repID, uwwCode, uwwName) VALUES (2, 'ATTP001', 'Simmering')");
-            TestDb.Execute("INSERT INTO T_ReceivingAreas (repID, rcaCode, rcaName) VALUES (2, 'ATRCA1', 'Danube')");
+            AddPlantAndArea(2);
             Run.Import(Make, period, Line.Replace("AT2008", "AT2010"));
             Assert.Equal(1, Convert.ToInt32(TestDb.Scalar("SELECT COUNT(*) FROM T_DischargePoints d JOIN T_UWWTPS u ON d.uwwID = u.uwwID " +
                 "JOIN T_ReceivingAreas r ON d.rcaID = r.rcaID WHERE d.repID = 2 AND u.repID = 2 AND r.repID = 2")));
