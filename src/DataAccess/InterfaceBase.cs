@@ -108,7 +108,7 @@ namespace at.zenterix.uwwtd2008.DataAccess {
                 || param.SourceColumn.EndsWith("Longitude")) {
                 //always use decimal for lat/Lon - specific Database Type
                 if (value is decimal) {
-                    param.Value = DataAccessFactory.toDBDecimal(value); ;
+                    param.Value = DataAccessFactory.toDBDecimal(value);
                     return;
                 }
                 tmp = value as String;
