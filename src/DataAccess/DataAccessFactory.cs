@@ -369,17 +369,17 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			// builder, and ODBC markers are positional anyway, so the plain overloads are used.
 			cmdBuilder.SetAllValues = true;
 
-			da.InsertCommand = (IDbCommand)cmdBuilder.GetInsertCommand();
+			da.InsertCommand = cmdBuilder.GetInsertCommand();
 			// The generated commands are given the SELECT command's connection and transaction
 			// again, so updates run on the same connection as the select.
 			da.InsertCommand.Connection = cmd.Connection;
 			da.InsertCommand.Transaction = cmd.Transaction;
 
-			da.UpdateCommand = (IDbCommand)cmdBuilder.GetUpdateCommand();
+			da.UpdateCommand = cmdBuilder.GetUpdateCommand();
 			da.UpdateCommand.Connection = cmd.Connection;
 			da.UpdateCommand.Transaction = cmd.Transaction;
 
-			da.DeleteCommand = (IDbCommand)cmdBuilder.GetDeleteCommand();
+			da.DeleteCommand = cmdBuilder.GetDeleteCommand();
 			da.DeleteCommand.Connection = cmd.Connection;
 			da.DeleteCommand.Transaction = cmd.Transaction;
 			return da;
