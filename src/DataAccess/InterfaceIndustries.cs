@@ -210,8 +210,8 @@ namespace at.zenterix.uwwtd2008.DataAccess
 						} else {
 							this.reportSuccess();
 						}
-					} catch (Exception vvx) {
-						logError("Exception " + vvx.Message + "\n" + vvx.StackTrace);
+					} catch (Exception exc) {
+						logError("Exception " + exc.Message + "\n" + exc.StackTrace);
 						this.reportFail();
 					}
                 }
@@ -413,12 +413,12 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					if (!checkFieldMandatoryPresence(value, fieldName, ref errStr)) ok = false;
 					else {
 						// check if the indCodePlant starts with the code of the MS
-						string repCode = repPeriod.GetParentRow("T_ReporterT_ReportPeriod").GetParentRow("T_Lov_T_Reporter")["lovKey"] as string;
+						string countryCode = repPeriod.GetParentRow("T_ReporterT_ReportPeriod").GetParentRow("T_Lov_T_Reporter")["lovKey"] as string;
 						// Assumes the value is a string; a non-string value would make this call
 						// throw.
-						if (!(value as string).StartsWith(repCode)) {
+						if (!(value as string).StartsWith(countryCode)) {
 							ok = false;
-							errStr = fieldName + " (" + value + ") does not start with " + repCode;
+							errStr = fieldName + " (" + value + ") does not start with " + countryCode;
 						}
 					}
 					break;
