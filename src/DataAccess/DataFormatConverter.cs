@@ -69,13 +69,13 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			return d.ToString( cultureInfo.NumberFormat );
 		}
 
-		public Object importStringFieldNullable( string[] parts, int items )
+		public Object importStringFieldNullable( string[] parts, int index )
 		{
-			if ( items >= parts.Length )
+			if ( index >= parts.Length )
 			{
 				return DBNull.Value;
 			}
-			return parts[ items ];
+			return parts[ index ];
 		}
 
 		public Object importInt32( string str )
