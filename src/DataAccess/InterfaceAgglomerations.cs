@@ -290,7 +290,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         if (fldName.Equals("exportDate")) continue;
                         try
                         {
-                            object importValue = (object)fields[i];
+                            object importValue = fields[i];
                             // The rule check runs on the raw text before any conversion, so it
                             // sees the codes exactly as they appear in the file.
                             if (!checkQAACRule(importValue, fldName, repPeriod, true, "line: " + lineno)) fail = true;
@@ -320,7 +320,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                         //storing this for later because unknown BCDishcarger in Agglomeration will fail foreign key check
                                         //so the big city is remembered and bigID will be updated later
                                         bigCityParam.Value = fields[i];
-                                        importValue = (object)bigIDCmd.ExecuteScalar();
+                                        importValue = bigIDCmd.ExecuteScalar();
                                         setParameterValue(insertCmd, i, importValue);
                                         if (fields[i] != null && fields[i].Length > 0 && 
                                             (importValue is DBNull || importValue == null)) // if bigCity does not exist in T_BigCity
@@ -357,7 +357,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                                 fail = true;
                                             }
                                         }
-                                        setParameterValue(insertCmd, i, (object)fields[i]);
+                                        setParameterValue(insertCmd, i, fields[i]);
                                         break;
                                     case "aggMethodC1":
                                         importValue = dataFactory.getLovRowByKey("COLLDET", fields[i])["lovID"];
@@ -400,11 +400,11 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                         else
                                         {
                                             aggloCodes.Add(fields[i]);
-                                            setParameterValue(insertCmd, i, (object)fields[i]);
+                                            setParameterValue(insertCmd, i, fields[i]);
                                         }
                                         break;
                                     case "aggGenerated":
-                                        setParameterValue(insertCmd, i, (object)fields[i]);
+                                        setParameterValue(insertCmd, i, fields[i]);
                                         // A non-empty aggGenerated requires aggCalculation on the
                                         // same line, which is read from the raw fields by
                                         // position.
@@ -421,7 +421,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                         
                                         break;
                                     default:
-                                        setParameterValue(insertCmd, i, (object)fields[i]);
+                                        setParameterValue(insertCmd, i, fields[i]);
                                         break;
                                 }
                             }
