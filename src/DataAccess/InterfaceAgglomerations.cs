@@ -285,7 +285,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         {
                             continue; // Some producers seem to append additional - empty fields to the export
                         }
-                        string fldName = aggFldNames[i]; ;
+                        string fldName = aggFldNames[i];
                         // exportDate is written by the export only and has no database column.
                         if (fldName.Equals("exportDate")) continue;
                         try
@@ -853,7 +853,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     if (agglo.aggPercWithoutTreatmentSpecified) agglo.aggPercWithoutTreatment = convertDecimal(aggReader["aggPercWithoutTreatment"]);
                     agglo.aggPressureTestSpecified = !(aggReader["aggPressureTest"] is DBNull);
                     if (agglo.aggPressureTestSpecified) agglo.aggPressureTest = (bool)aggReader["aggPressureTest"];
-                    agglo.aggRemarks = aggReader["aggRemarks"] as string; ;
+                    agglo.aggRemarks = aggReader["aggRemarks"] as string;
                     agglo.aggSewageNetwork = dataFactory.getLovRowByID(aggReader["aggSewageNetwork"])["lovKey"] as string;
                     agglo.aggSewerOverflows_m3Specified = !(aggReader["aggSewerOverflows_m3"] is DBNull);
                     if (agglo.aggSewerOverflows_m3Specified)
