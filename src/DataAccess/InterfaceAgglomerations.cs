@@ -483,11 +483,11 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         ((IDataParameter)insertBCCmd.Parameters[1]).Value = repPeriodRow["rptMStateKey"];
                         // The scalar holds the agglomeration's name, which becomes the bigCity
                         // column.
-                        object nutsID = cmdAggloBigCity.ExecuteScalar();
-                        ((IDataParameter)insertBCCmd.Parameters[2]).Value = nutsID;
+                        object bigCityName = cmdAggloBigCity.ExecuteScalar();
+                        ((IDataParameter)insertBCCmd.Parameters[2]).Value = bigCityName;
                         // Without a name, nothing is inserted and the agglomeration keeps an empty
                         // bigID.
-                        if(nutsID==null||nutsID is DBNull)
+                        if(bigCityName==null||bigCityName is DBNull)
                         {
                             logError("The BigCity "+aggloBigcity.bigID+" cannot be found");
                             logger.reportFail("BigCities");
