@@ -89,7 +89,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			while ( ( line = rdr.ReadLine() ) != null )
 			{
 				lineNumber++;
-				bool rowOk = false;
+				bool checkFailed = false;
 				try
 				{
 					// Trailing whitespace is trimmed, so a line holding only blanks is skipped and
@@ -112,11 +112,11 @@ namespace at.zenterix.uwwtd2008.DataAccess
 								continue;
 							object value = parts[ i ];
 
-							// The flag is named rowOk, but true means a quality rule failed; the
-							// row is still inserted and then counted as a failure.
+							// A failed quality rule does not stop the line; the row is still inserted
+							// and then counted as a failure.
 							if ( !checkQAACRule( value, fldName, repPeriod, true, "line: " + lineNumber ) )
 							{
-								rowOk = true;
+								checkFailed = true;
 							}
 							if ( parts[ i ].Length > 0 || fldName.Equals( "rptMStateKey" ) )
 							{
@@ -149,7 +149,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					}
 					cmdInsert.ExecuteNonQuery();
 
-					if ( rowOk )
+					if ( checkFailed )
 					{
 						reportFail();
 					}
@@ -190,7 +190,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 				{
 					try
 					{
-						var rowOk = false;
+						var checkFailed = false;
 						for ( int j = 0; j < mslFldNames.Length; ++j )
 						{
 							string fldName = mslFldNames[ j ];
@@ -200,7 +200,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 							// The key columns are excluded from quality checks because the reader
 							// has no columns with these names.
 							if ( fldName != "repCode" && fldName != "rptMStateKey" && !checkQAACRule( reader[ fldName ], fldName, repPeriod, false ) )
-								rowOk = true;
+								checkFailed = true;
 							switch ( fldName )
 							{
 								case "repCode":
@@ -223,7 +223,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 						line[ line.Length - 1 ] = conv.formatDateLong( DateTime.Now );
 						wr.WriteLine( String.Join( "\t", line ) );
 
-						if ( !rowOk )
+						if ( !checkFailed )
 							reportSuccess();
 						else
 							reportFail();
@@ -261,7 +261,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			while ( reader.Read() )
 			{
 				exported++;
-				var rowOk = false;
+				var checkFailed = false;
 				try
 				{
 					for ( int j = 0; j < mslFldNames.Length; ++j )
@@ -270,7 +270,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 							continue;
 
 						if ( !checkQAACRule( reader[ j ], mslFldNames[ j ], repPeriod, false ) )
-							rowOk = true;
+							checkFailed = true;
 					}
 
 					/* fetch values from row */
@@ -411,7 +411,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 
 					list.Add( el );
 
-					if ( rowOk )
+					if ( checkFailed )
 					{
 						reportFail();
 					}
@@ -445,7 +445,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 		{
 			UWWTD_DataUWWTD_ReportMSLevel MSLevel = collection as UWWTD_DataUWWTD_ReportMSLevel;
 
-			bool rowOk = false;
+			bool checkFailed = false;
 			logInfo( "========================================================================" );
 			logInfo( "  Importing Memberstate Level Data" );
 			logInfo( "========================================================================" );
@@ -459,7 +459,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			IDbCommand cmdInsert = this.CreateCommand();
 			try
 			{
-				rowOk = false;
+				checkFailed = false;
 				object value;
 				foreach ( String fldName in mslFldNames )
 				{
@@ -479,7 +479,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 					}
 					if ( !checkQAACRule( value, fldName, repPeriod, true ) )
 					{
-						rowOk = true;
+						checkFailed = true;
 					}
 				}
 
@@ -565,7 +565,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 
 					cmdInsert.ExecuteNonQuery();
 
-					if ( !rowOk )
+					if ( !checkFailed )
 					{
 						reportSuccess();
 					}
