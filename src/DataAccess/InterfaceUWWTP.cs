@@ -180,10 +180,10 @@ namespace at.zenterix.uwwtd2008.DataAccess
 			ArrayList importedIDs = new ArrayList();
 
 			// Prepared once and reused for every line; only the aggCode value changes per record.
-			IDbCommand updAggIDCommand = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
-			updAggIDCommand.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
+			IDbCommand selAggIDCommand = dataFactory.CreateCommand("SELECT aggID FROM T_Agglomerations WHERE repID = ? and aggCode = ?;", conn, trans);
+			selAggIDCommand.Parameters.Add(dataFactory.CreateParameter("@repID", DbType.Int64, 0, "repID", repPeriod["repID"]));
 			IDataParameter selAggCodeParam = dataFactory.CreateParameter("@aggCode", DbType.String, 32, "aggCode", null);
-			updAggIDCommand.Parameters.Add(selAggCodeParam);
+			selAggIDCommand.Parameters.Add(selAggCodeParam);
 
 			logInfo("========================================================================");
 			logInfo("  Importing UWWTPs");
@@ -250,7 +250,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
 											selAggCodeParam.Value = fields[i];
 											// Returns null when no agglomeration has this code,
 											// and the record is then inserted without a link.
-											value = updAggIDCommand.ExecuteScalar();
+											value = selAggIDCommand.ExecuteScalar();
 										}else {
 											value = DBNull.Value;
 										}
