@@ -322,9 +322,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
             // Create resources
 
             // Query for uwwCode which is not in config-Database
-            IDbCommand uwwIDCmd = dataFactory.CreateCommand("SELECT aggCode FROM T_Agglomerations WHERE aggID = ?;", conn, trans);
+            IDbCommand aggCodeCmd = dataFactory.CreateCommand("SELECT aggCode FROM T_Agglomerations WHERE aggID = ?;", conn, trans);
             IDataParameter aggIDPrm = dataFactory.CreateParameter("@aggID", DbType.String, 32, "aggID", null);
-            uwwIDCmd.Parameters.Add(aggIDPrm);
+            aggCodeCmd.Parameters.Add(aggIDPrm);
 
 
             logInfo("========================================================================");
@@ -541,9 +541,9 @@ namespace at.zenterix.uwwtd2008.DataAccess
             IDataParameter uwwIDPrm = dataFactory.CreateParameter("@uwwCode", DbType.Int32, 0, "uwwID", null);
             uwwCmd.Parameters.Add(uwwIDPrm);
             // Query for rcaCode which is not in config-Database
-            IDbCommand rcaIDCmd = dataFactory.CreateCommand("SELECT rcaCode FROM T_ReceivingAreas WHERE rcaID = ?;", conn, trans);
+            IDbCommand rcaCodeCmd = dataFactory.CreateCommand("SELECT rcaCode FROM T_ReceivingAreas WHERE rcaID = ?;", conn, trans);
             IDataParameter rcaIDPrm = dataFactory.CreateParameter("@rcaCode", DbType.Int32, 0, "rcaID", null);
-            rcaIDCmd.Parameters.Add(rcaIDPrm);
+            rcaCodeCmd.Parameters.Add(rcaIDPrm);
             logInfo("========================================================================");
             logInfo("  Exporting DischargePoints");
             logInfo("========================================================================");
@@ -623,7 +623,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                                 case "rcaID":
                                     // Execute select to get code of rcaID
                                     rcaIDPrm.Value = reader[fldNbr];
-                                    flds[i] = getReaderValueString(rcaIDCmd.ExecuteScalar());
+                                    flds[i] = getReaderValueString(rcaCodeCmd.ExecuteScalar());
                                     // A point whose rcaID is empty, or matches no receiving area,
                                     // is counted under "DCPWithoutRA". The row is still written.
                                     if (flds[i] == null || flds[i].Length < 1)
