@@ -298,17 +298,17 @@ namespace at.zenterix.uwwtd2008.DataAccess
                         }
                     }
                     // check designation criteria according to Directive
-                    bool a58 = ((IDbDataParameter)cmd.Parameters["@rcaANitro"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaANitro"]).Value;
-                    bool b = ((IDbDataParameter)cmd.Parameters["@rcaAPhos"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaAPhos"]).Value;
-                    bool c = ((IDbDataParameter)cmd.Parameters["@rcaB"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaB"]).Value;
-                    bool d = ((IDbDataParameter)cmd.Parameters["@rcaC"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaC"]).Value;
+                    bool aNitro = ((IDbDataParameter)cmd.Parameters["@rcaANitro"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaANitro"]).Value;
+                    bool aPhos = ((IDbDataParameter)cmd.Parameters["@rcaAPhos"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaAPhos"]).Value;
+                    bool b = ((IDbDataParameter)cmd.Parameters["@rcaB"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaB"]).Value;
+                    bool c = ((IDbDataParameter)cmd.Parameters["@rcaC"]).Value is DBNull ? false : (bool)((IDbDataParameter)cmd.Parameters["@rcaC"]).Value;
                     // a54 is true when the bound type id equals the id of list key "A54". It uses
                     // Equals, so boxed ids are compared by value.
                     bool a54 = dataFactory.getRATYPLovValues().Select("lovKey='A54'")[0]["lovID"].Equals(((IDbDataParameter)cmd.Parameters["@rcaType"]).Value);
                     
                     // On import, missing designation criteria are an error only for A54 areas.
                     // Other types pass without any criterion set.
-                    if (!(a58 || b || c || d))
+                    if (!(aNitro || aPhos || b || c))
                     {
                         if (a54)
                         {
@@ -319,7 +319,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
                     }
 
                     //check related directive specification
-                    if (d)
+                    if (c)
                     {
                         string message = "";
                         if (((IDbDataParameter)cmd.Parameters["@rcaCDateOtherDirective"]).Value is DBNull)
@@ -475,23 +475,23 @@ namespace at.zenterix.uwwtd2008.DataAccess
                             }
                         }
                         // check designation criteria according to Directive
-                        bool a58 = idr["rcaANitro"] is DBNull ? false : (bool)idr["rcaANitro"];
-                        bool b = idr["rcaAPhos"] is DBNull ? false : (bool)idr["rcaAPhos"];
-                        bool c = idr["rcaB"] is DBNull ? false : (bool)idr["rcaB"];
-                        bool d = idr["rcaC"] is DBNull ? false : (bool)idr["rcaC"];
+                        bool aNitro = idr["rcaANitro"] is DBNull ? false : (bool)idr["rcaANitro"];
+                        bool aPhos = idr["rcaAPhos"] is DBNull ? false : (bool)idr["rcaAPhos"];
+                        bool b = idr["rcaB"] is DBNull ? false : (bool)idr["rcaB"];
+                        bool c = idr["rcaC"] is DBNull ? false : (bool)idr["rcaC"];
                         // a54 is true when the stored type id equals the id of list key "A54".
                         bool a54 = dataFactory.getRATYPLovValues().Select("lovKey='A54'")[0]["lovID"].Equals(idr["rcaType"]);
                         
                         // On export any A54 area passes without criteria, and all others need at
                         // least one of A, B or C. This differs from the import rule.
-                        if (!(a58 || b || c || d || a54))
+                        if (!(aNitro || aPhos || b || c || a54))
                         {
                             logError("RcaID " + idr["rcaCode"] + ": No designation criteria specified");
                             isFailed = true;
                         }
 
                         //check related directive specification
-                        if (d)
+                        if (c)
                         {
                             string message = "";
                             if (idr["rcaCDateOtherDirective"] is DBNull)
