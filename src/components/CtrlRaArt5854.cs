@@ -249,29 +249,29 @@ namespace at.zenterix.uwwtd2008.components
 		/// 0. Parsing uses the current culture, so the group separators written by the bound
 		/// formats are accepted.
 		/// </summary>
-		private static double SafeParse(TextBox str)
+		private static double SafeParse(TextBox box)
 		{
-			if (str == null)
+			if (box == null)
 			{
 				return 0;
 			}
-			if (str.Text == null)
+			if (box.Text == null)
 			{
 				return 0;
 			}
-			if (str.Text.Length < 1)
+			if (box.Text.Length < 1)
 			{
 				return 0;
 			}
 			try
 			{
-				return Double.Parse(str.Text);
+				return Double.Parse(box.Text);
 			}
 			catch (Exception)
 			{
 				// Text that does not parse is cleared and counted as 0; clearing raises
 				// TextChanged again, and the totals are then recomputed from the cleared box.
-				str.Text = "";
+				box.Text = "";
 				return 0;
 			}
 		}
