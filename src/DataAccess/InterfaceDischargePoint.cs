@@ -321,7 +321,7 @@ namespace at.zenterix.uwwtd2008.DataAccess
             IDbCommand selectCmd = CreateSelectCommand();
             // Create resources
 
-            // Query for uwwCode which is not in config-Database
+            // Query for aggCode which is not in config-Database
             IDbCommand aggCodeCmd = dataFactory.CreateCommand("SELECT aggCode FROM T_Agglomerations WHERE aggID = ?;", conn, trans);
             IDataParameter aggIDPrm = dataFactory.CreateParameter("@aggID", DbType.String, 32, "aggID", null);
             aggCodeCmd.Parameters.Add(aggIDPrm);
